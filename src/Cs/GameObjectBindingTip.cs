@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class GameObjectBindingTip : MonoBehaviour
+{
+    public Transform m_tip;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BaseDressupView : BaseSalonView
+{
+    public BaseDressupUI m_dressupUI;
+}

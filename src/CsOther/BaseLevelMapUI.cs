@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BaseLevelMapUI : BaseView
+{
+    public BaseLevelMapView m_mapView;
+
+    public void Init()
+    {
+
+    }
+}
