@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-public class BasePopUp3 : MonoBehaviour
+public class BasePopUp : MonoBehaviour
 {
     [Header("预加载的资源")]
     public BaseView checkViewLoaded;
@@ -578,7 +578,7 @@ public class BasePopUp3 : MonoBehaviour
         t.SetParent(go.transform);
         t.transform.localScale = Vector3.one;
         t.transform.localPosition = Vector3.zero;
-        BasePopUp3 view = t.GetComponent<BasePopUp3>();
+        BasePopUp view = t.GetComponent<BasePopUp>();
         if (view)
         {
             view.scaleCenter = scaleCenter;

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Player
+{
+	// What the Unity project holds around the scripts: its scenes, its Resources prefabs and its settings.
+	public static class Game
+	{
+		public const string FirstScene = "Launch";
+
+		public static void Register()
+		{
+			Host.RegisterScene("Launch", Scenes.Launch.Build);
+			Host.RegisterScene("Home", Scenes.Home.Build);
+
+			Host.RegisterPrefab("Loading", Prefabs.LoadingPrefab.Build);
+			Host.RegisterPrefab("BlockLayer2", Prefabs.BlockLayer2.Build);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.FilterMode (engine stand-in, see README).
+namespace UnityEngine
+{
+	public enum FilterMode
+	{
+		Point = 0, Bilinear = 1, Trilinear = 2
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.Renderer: state only (engine stand-in, see README).
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material;
+		public string sortingLayerName = "Default";
+		public int sortingOrder;
+
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+}

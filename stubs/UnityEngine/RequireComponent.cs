@@ -1,0 +1,13 @@
+// Stand-in for Unity's UnityEngine.RequireComponent: AddComponent adds what it names first (engine stand-in, see README).
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+}

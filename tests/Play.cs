@@ -1,0 +1,38 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	// A fresh run of the game, as the player starts it, with its saved settings in a file of its own.
+	public static class Play
+	{
+		static readonly string s_prefs = Path.Combine(Path.GetTempPath(), "unicorn-tests-" + System.Environment.ProcessId, "prefs");
+
+		public static void Start(string scene = Player.Game.FirstScene)
+		{
+			Host.Reset();
+			Host.Output = null;
+			PlayerPrefs.FilePath = s_prefs;
+			PlayerPrefs.DeleteAll();
+			Random.InitState(1);
+			Player.Game.Register();
+			Host.OpenScene(scene);
+			Host.Step();
+		}
+
+		public static GameObject Find(string path)
+		{
+			GameObject go = Host.Find(path);
+			Assert.True(go != null, "no object at " + path);
+			return go;
+		}
+
+		public static bool Heard(string clip)
+		{
+			return Host.Lines.Exists(l => l.StartsWith("[audio] " + clip));
+		}
+	}
+}
