@@ -14,6 +14,9 @@ namespace Player
 
 			Host.RegisterPrefab("Loading", Prefabs.LoadingPrefab.Build);
 			Host.RegisterPrefab("BlockLayer2", Prefabs.BlockLayer2.Build);
+			Host.RegisterPrefab("RateUsPopUp", Prefabs.RateUsPopUpPrefab.Build);
+			Host.RegisterPrefab("ConfirmPopUp", Prefabs.ConfirmPopUpPrefab.Build);
+			Host.RegisterPrefab("IapPopup", Prefabs.IapPopupPrefab.Build);
 		}
 	}
 }

@@ -13,14 +13,33 @@ namespace Tests
 
 		public static void Start(string scene = Player.Game.FirstScene)
 		{
+			PlayerPrefs.FilePath = s_prefs;
+			PlayerPrefs.DeleteAll();
+			Restart(scene);
+		}
+
+		// a new run of the player that keeps what the last one saved
+		public static void Restart(string scene = Player.Game.FirstScene)
+		{
 			Host.Reset();
 			Host.Output = null;
 			PlayerPrefs.FilePath = s_prefs;
-			PlayerPrefs.DeleteAll();
 			Random.InitState(1);
 			Player.Game.Register();
 			Host.OpenScene(scene);
 			Host.Step();
+		}
+
+		// the home screen after its intro
+		public static void Home()
+		{
+			Start();
+			Host.Run(10);
+		}
+
+		public static void Tap(string path)
+		{
+			Host.Tap(Find(path));
 		}
 
 		public static GameObject Find(string path)

@@ -55,7 +55,7 @@ namespace UnityEngine
 				sb.Append(type).Append('\t').Append(Uri.EscapeDataString(kv.Key)).Append('\t').Append(Uri.EscapeDataString(value)).Append('\n');
 			}
 			Directory.CreateDirectory(Path.GetDirectoryName(s_path));
-			File.WriteAllText(s_path, sb.ToString(), Encoding.UTF8);
+			File.WriteAllText(s_path, sb.ToString(), new UTF8Encoding(false));
 		}
 
 		public static int GetInt(string key) { return GetInt(key, 0); }

@@ -14,8 +14,19 @@ namespace UnityEngine
 		public string error { get { return null; } }
 		public string url { get { return m_url; } }
 
-		public Texture2D texture { get { return Resources.Texture(m_url); } }
-		public Texture2D textureNonReadable { get { return Resources.Texture(m_url); } }
+		public Texture2D texture { get { return Resources.Texture(AssetName); } }
+		public Texture2D textureNonReadable { get { return Resources.Texture(AssetName); } }
+
+		// the file's path below StreamingAssets
+		string AssetName
+		{
+			get
+			{
+				string folder = Application.streamingAssetsPath + "/";
+				int at = m_url.IndexOf(folder, StringComparison.Ordinal);
+				return at >= 0 ? m_url.Substring(at + folder.Length) : m_url;
+			}
+		}
 
 		public void Dispose() { }
 	}

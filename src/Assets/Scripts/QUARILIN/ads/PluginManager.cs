@@ -18,10 +18,14 @@ public class PluginManager : MonoBehaviour
 	public AdsManagerScript adsPlugin = new AdsManagerScript();
 	public InternalSDKScript internalSDk = new InternalSDKScript();
 	public MoreGameScript moreGame = new MoreGameScript();
+	public IapScript iapPlugin = new IapScript();
 	public int showBannerSceneIdx;
 
 	// an ad went away (closed, or never shown)
 	public event Action<AdType> OnAdsRemoveHandler;
+
+	// the store's answer to a purchase: the product id, and whether it was paid
+	public event Action<string, bool> OnPurchaseHandler;
 
 	public static PluginManager Instance
 	{
@@ -80,6 +84,23 @@ public class PluginManager : MonoBehaviour
 			callBack(true);
 		};
 		OnAdsRemoveHandler += watched;
+	}
+
+	public void Purchase(string productId)
+	{
+		if (!iapPlugin.Purchase(productId))
+		{
+			OnPurchaseResult(productId, false);
+		}
+	}
+
+	// called by the store when it answers
+	public void OnPurchaseResult(string productId, bool paid)
+	{
+		if (OnPurchaseHandler != null)
+		{
+			OnPurchaseHandler(productId, paid);
+		}
 	}
 
 	public void RemoveAllAds()
