@@ -11,12 +11,14 @@ namespace Player
 		{
 			Host.RegisterScene("Launch", Scenes.Launch.Build);
 			Host.RegisterScene("Home", Scenes.Home.Build);
+			Host.RegisterScene("Map", Scenes.Map.Build);
 
 			Host.RegisterPrefab("Loading", Prefabs.LoadingPrefab.Build);
 			Host.RegisterPrefab("BlockLayer2", Prefabs.BlockLayer2.Build);
 			Host.RegisterPrefab("RateUsPopUp", Prefabs.RateUsPopUpPrefab.Build);
 			Host.RegisterPrefab("ConfirmPopUp", Prefabs.ConfirmPopUpPrefab.Build);
 			Host.RegisterPrefab("IapPopup", Prefabs.IapPopupPrefab.Build);
+			Host.RegisterPrefab("ResetPopup", Prefabs.ResetPopupPrefab.Build);
 		}
 	}
 }

@@ -68,7 +68,9 @@ namespace Player
 			if (c is Animator an) return an.currentState.Length > 0 ? "[anim " + an.currentState + "]" : null;
 			if (c is Canvas || c is Camera || c is AudioSource) return null;
 			Behaviour be = c as Behaviour;
-			return "<" + c.GetType().Name + (be != null && !be.enabled ? " disabled" : "") + ">";
+			System.Reflection.PropertyInfo playing = c.GetType().GetProperty("isPlaying");
+			bool isPlaying = playing != null && playing.PropertyType == typeof(bool) && (bool)playing.GetValue(c);
+			return "<" + c.GetType().Name + (be != null && !be.enabled ? " disabled" : "") + (isPlaying ? " playing" : "") + ">";
 		}
 	}
 }

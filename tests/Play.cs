@@ -15,6 +15,7 @@ namespace Tests
 		{
 			PlayerPrefs.FilePath = s_prefs;
 			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Save();
 			Restart(scene);
 		}
 

@@ -6,8 +6,8 @@ using UnityEngine.EventSystems;
 
 // Drags a UI object: the drag target follows the pointer, hover messages go to this GameObject while the trigger
 // point overlaps 2D colliders, and on release the target glides home (where the drag started).
-// canDrag = false mid-drag stops the target where it is: the release still ends the drag, but it stays there until
-// someone calls BackPosition (the tools do, after their own animation). enabled = false mid-drag sends it home.
+// canDrag = false or enabled = false mid-drag ends the drag there, without OnEndDragAction: the target stays where it
+// is until someone calls BackPosition (the callers do, after their own animation).
 public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
 
@@ -26,7 +26,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 	public event Action<UGUIDrag> OnTweenOverAction;
 
 	bool m_canDrag = true;
-	bool m_held;
 	bool m_hovering;
 	bool m_returning;
 	readonly DragHome m_home = new DragHome();
@@ -41,12 +40,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		set
 		{
 			m_canDrag = value;
-			if (!value && isDragging)
-			{
-				isDragging = false;
-				m_held = true;
-				HoverOut();
-			}
+			if (!value && isDragging) StopDragging();
 		}
 	}
 
@@ -77,7 +71,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		if (!m_away) m_home.Keep(dragTarget);
 		m_away = true;
 		isDragging = true;
-		m_held = false;
 		m_hovering = false;
 		Follow(eventData);
 		if (OnBeginDragAction != null) OnBeginDragAction(this, eventData);
@@ -93,12 +86,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
 	public void OnEndDrag(PointerEventData eventData)
 	{
-		if (m_held)
-		{
-			m_held = false;
-			if (OnEndDragAction != null) OnEndDragAction(this, eventData);
-			return;
-		}
 		if (!isDragging) return;
 		isDragging = false;
 		HoverOut();
@@ -110,12 +97,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 	// OnTweenOverAction when it is there. While it is on its way, another call changes nothing.
 	public void BackPosition()
 	{
-		if (isDragging)
-		{
-			isDragging = false;
-			HoverOut();
-		}
-		m_held = false;
+		if (isDragging) StopDragging();
 		if (m_returning) return;
 		EnsureTargets();
 		if (!m_home.kept) m_home.Keep(dragTarget);
@@ -143,17 +125,19 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
 	void OnDisable()
 	{
-		m_held = false;
-		if (isDragging)
-		{
-			BackPosition();
-		}
-		else if (m_returning && !gameObject.activeInHierarchy)
+		if (isDragging) StopDragging();
+		if (m_returning && !gameObject.activeInHierarchy)
 		{
 			if (m_back != null) StopCoroutine(m_back);
 			m_back = null;
 			ArriveHome();
 		}
+	}
+
+	void StopDragging()
+	{
+		isDragging = false;
+		HoverOut();
 	}
 
 	void EnsureTargets()
