@@ -7,6 +7,9 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static string streamingAssetsPath { get { return "StreamingAssets"; } }
 
+		// beside the saved PlayerPrefs, as Unity's desktop player keeps it
+		public static string persistentDataPath { get { return System.IO.Path.GetDirectoryName(PlayerPrefs.FilePath); } }
+
 		public static void OpenURL(string url) { Host.Print("[open url] " + url); }
 
 		public static void Quit()

@@ -586,4 +586,16 @@ public class BasePopUp : MonoBehaviour
         return t.GetComponent<T>();
     }
 
+    // a popup game that brings its own canvas: not put under the scene's canvas
+    public static T ShowPopupCanvas<T>(string name, Transform scaleCenter)
+    {
+        Transform t = Instantiate(Resources.Load<Transform>(name));
+        BasePopUp view = t.GetComponent<BasePopUp>();
+        if (view)
+        {
+            view.scaleCenter = scaleCenter;
+        }
+        return t.GetComponent<T>();
+    }
+
 }

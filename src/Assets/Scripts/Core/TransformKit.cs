@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 public static class TransformKit
@@ -45,5 +46,25 @@ public static class TransformKit
 	public static void SetLocalPosY(this Transform t, float y)
 	{
 		t.localPosition = new Vector3(t.localPosition.x, y, t.localPosition.z);
+	}
+
+	// fades every sprite of the object and its children out (in), leaving them active
+	public static void SpriteFadeOut(this Transform t, float duration = 0.5f)
+	{
+		SpriteFade(t, 0, duration);
+	}
+
+	public static void SpriteFadeIn(this Transform t, float duration = 0.5f)
+	{
+		SpriteFade(t, 1, duration);
+	}
+
+	static void SpriteFade(Transform t, float alpha, float duration)
+	{
+		foreach (SpriteRenderer sr in t.GetComponentsInChildren<SpriteRenderer>(true))
+		{
+			sr.DOKill();
+			sr.DOFade(alpha, duration);
+		}
 	}
 }

@@ -1,5 +1,3 @@
-using BE;
-using Sticker;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Assertions;

@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.Assertions namespace, which GradePopupController imports and uses nothing from (engine stand-in, see README).
+namespace UnityEngine.Assertions
+{
+	public static class Assert
+	{
+		public static void IsTrue(bool condition)
+		{
+			if (!condition) Debug.LogError("Assertion failed");
+		}
+	}
+}
