@@ -19,6 +19,24 @@ namespace Player
 			Host.RegisterPrefab("ConfirmPopUp", Prefabs.ConfirmPopUpPrefab.Build);
 			Host.RegisterPrefab("IapPopup", Prefabs.IapPopupPrefab.Build);
 			Host.RegisterPrefab("ResetPopup", Prefabs.ResetPopupPrefab.Build);
+
+			// level 1
+
+			// level 2
+
+			// level 3
+
+			// level 4
+
+			// level 5
+
+			// level 6
+
+			// level 7
+
+			// locks
+
+			// the template's other parts
 		}
 	}
 }
