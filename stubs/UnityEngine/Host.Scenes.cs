@@ -46,10 +46,13 @@ namespace UnityEngine
 			AsyncOperation op = s_pendingOp;
 			s_pendingScene = null;
 			s_pendingOp = null;
-			foreach (GameObject root in Roots())
+			// as Unity unloads a scene: every object is disabled before any is destroyed
+			List<GameObject> unloaded = Roots().FindAll(root => !root.m_dontDestroy);
+			foreach (GameObject root in unloaded)
 			{
-				if (!root.m_dontDestroy) DestroyNow(root);
+				if (root.activeInHierarchy) Deactivate(root.m_transform);
 			}
+			foreach (GameObject root in unloaded) DestroyNow(root);
 			ActiveScene = name;
 			Build(s_scenes[name]);
 			op.m_isDone = true;

@@ -13,6 +13,7 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type type)
 		{
+			if (string.IsNullOrEmpty(path)) return null;
 			GameObject prefab = Host.PrefabAsset(path);
 			if (prefab != null)
 			{
