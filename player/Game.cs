@@ -21,6 +21,10 @@ namespace Player
 			Host.RegisterPrefab("ResetPopup", Prefabs.ResetPopupPrefab.Build);
 
 			// level 1
+			Host.RegisterScene("Lv1", Scenes.Lv1.Build);
+			Host.RegisterPrefab("AncePopup", Prefabs.AncePopupPrefab.Build);
+			Host.RegisterPrefab("MaskSpaPopup", Prefabs.MaskSpaPopupPrefab.Build);
+			Host.RegisterPrefab("Lv1/foam", () => Prefabs.FoamPrefab.Build("Lv1/model/foam"));
 
 			// level 2
 

@@ -293,6 +293,7 @@ public class BaseSpaView : BaseSalonView
         }
         SpriteRenderer sr = tool.currentCollider.GetComponent<SpriteRenderer>();
         sr.GetComponent<BoxCollider2D>().enabled = false;
+        tool.colliders = System.Array.FindAll(tool.colliders, col => col != tool.currentCollider);
         StartCoroutine(OnMesssBrowDropAnim(tool, sr));
     }
 
