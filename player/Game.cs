@@ -23,6 +23,9 @@ namespace Player
 			// level 1
 
 			// level 2
+			Host.RegisterScene("Lv2", Scenes.Lv2.Build);
+			Host.RegisterPrefab("Lv2/Foam", Prefabs.Lv2FoamPrefab.Build);
+			Host.RegisterPrefab("BraidPopupGame", Prefabs.BraidPopupGamePrefab.Build);
 
 			// level 3
 

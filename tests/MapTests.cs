@@ -71,9 +71,9 @@ namespace Tests
 
 			Play.Tap("Map/Lv2");
 			Assert.True(Play.Heard("VO/4-Beijing Hair"));
-			Host.Run(7);
+			Host.Run(10);
 			Assert.Equal(1, PlayerPrefs.GetInt("CurrentLv"));
-			Assert.Contains(Host.Errors, e => e.Contains("Scene 'Lv2' couldn't be loaded"));
+			Assert.Equal("Lv2", Host.ActiveScene);
 			Assert.Null(Host.Find("BlockLayer2"));
 		}
 

@@ -51,9 +51,10 @@ public class BaseSalonUI : BaseView
 		}
 	}
 
-	// slides in the second side bar showing these icons
+	// slides in the second side bar showing these icons (the icons it showed are hidden)
 	public void ShowSideBar2nd(RectTransform bar)
 	{
+		RectTransform previous = m_currentBar2nd;
 		foreach (Transform icons in m_sideBar2nd)
 		{
 			if (icons != m_sideBar2ndClose.transform)
@@ -68,6 +69,10 @@ public class BaseSalonUI : BaseView
 		GameAudio.Instance.PlaySidebar();
 		m_sideBar2nd.DOAnchorPosX(0, 0.4f).SetEase(Ease.OutBack);
 		OnShowSideBar2nd(bar);
+		if (previous != null && previous != bar)
+		{
+			OnHideSideBar2ndCallBack(previous);
+		}
 	}
 
 	// the second side bar's close (or OK) button

@@ -175,6 +175,7 @@ public class Lv2ViewController : BaseSpaView {
     {
         bool dontCome = false;
         m_headwearndex = index;
+        DatabaseKit.SaveIndex("HEADWEAR_INDEX", index);
         if (index == 0)
         {
             m_headwear.enabled = false;
@@ -195,7 +196,6 @@ public class Lv2ViewController : BaseSpaView {
             {
                 m_headwear.enabled = true;
             }));
-            DatabaseKit.SaveIndex("HEADWEAR_INDEX", index);
             if (index == 3 || index == 7)
             {
                 if (m_hairIndex == 2 || m_hairIndex == 7)

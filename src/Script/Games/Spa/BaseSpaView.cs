@@ -810,6 +810,10 @@ public class BaseSpaView : BaseSalonView
     {
         tool.drager.OnTweenOverAction -= OnDryerToolBack; tool.drager.OnTweenOverAction += OnDryerToolBack;
         OnDryerToolFinishCallBack(tool.transform);
+        if (!tool.drager.isDragging)
+        {
+            OnDryerToolBack(tool.drager);
+        }
     }
 
     private void OnDryerToolBack(UGUIDrag drager)
