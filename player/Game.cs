@@ -27,6 +27,9 @@ namespace Player
 			Host.RegisterPrefab("Lv1/foam", () => Prefabs.FoamPrefab.Build("Lv1/model/foam"));
 
 			// level 2
+			Host.RegisterScene("Lv2", Scenes.Lv2.Build);
+			Host.RegisterPrefab("Lv2/Foam", Prefabs.Lv2FoamPrefab.Build);
+			Host.RegisterPrefab("BraidPopupGame", Prefabs.BraidPopupGamePrefab.Build);
 
 			// level 3
 
