@@ -28,7 +28,7 @@ namespace Player
 
 			// level 2
 			Host.RegisterScene("Lv2", Scenes.Lv2.Build);
-			Host.RegisterPrefab("Lv2/Foam", Prefabs.Lv2FoamPrefab.Build);
+			Host.RegisterPrefab("Lv2/Foam", () => Prefabs.FoamPrefab.Build("Lv2/foam"));
 			Host.RegisterPrefab("BraidPopupGame", Prefabs.BraidPopupGamePrefab.Build);
 
 			// level 3
