@@ -27,6 +27,10 @@ namespace Player
 			// level 3
 
 			// level 4
+			Host.RegisterScene("Lv4", Scenes.Lv4.Build);
+			Host.RegisterPrefab("Lv4PopupGame", Prefabs.Lv4PopupGamePrefab.Build);
+			Host.RegisterPrefab("Lv4/foam", Prefabs.Lv4FoamPrefab.Build);
+			Host.RegisterPrefab("Lv4/water", Prefabs.Lv4WaterPrefab.Build);
 
 			// level 5
 
