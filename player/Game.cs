@@ -36,8 +36,8 @@ namespace Player
 			// level 4
 			Host.RegisterScene("Lv4", Scenes.Lv4.Build);
 			Host.RegisterPrefab("Lv4PopupGame", Prefabs.Lv4PopupGamePrefab.Build);
-			Host.RegisterPrefab("Lv4/foam", Prefabs.Lv4FoamPrefab.Build);
-			Host.RegisterPrefab("Lv4/water", Prefabs.Lv4WaterPrefab.Build);
+			Host.RegisterPrefab("Lv4/foam", () => Prefabs.FoamPrefab.Build("Lv4/foam.png"));
+			Host.RegisterPrefab("Lv4/water", () => Prefabs.FoamPrefab.Build("Lv4/water.png"));
 
 			// level 5
 

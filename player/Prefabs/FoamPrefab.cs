@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Player.Prefabs
 {
-	// A level's foam prefab (what FoamTool.foamPrefab holds): one blob of foam with the given picture.
+	// A level's foam prefab (what FoamTool.foamPrefab holds): one blob of foam, or a water drop, with the given picture.
 	public static class FoamPrefab
 	{
 		public static GameObject Build(string sprite)
