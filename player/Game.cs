@@ -25,6 +25,10 @@ namespace Player
 			// level 2
 
 			// level 3
+			Host.RegisterScene("Lv3", Scenes.Lv3.Build);
+			Host.RegisterPrefab("Lv3/Foam", Prefabs.Lv3FoamPrefab.Build);
+			Host.RegisterPrefab("Lv3OilPopupGame", Prefabs.Lv3OilPopupGamePrefab.Build);
+			Host.RegisterPrefab("AncePopup", Prefabs.AncePopupPrefab.Build);
 
 			// level 4
 
