@@ -32,6 +32,9 @@ namespace Player
 			Host.RegisterPrefab("BraidPopupGame", Prefabs.BraidPopupGamePrefab.Build);
 
 			// level 3
+			Host.RegisterScene("Lv3", Scenes.Lv3.Build);
+			Host.RegisterPrefab("Lv3/Foam", () => Prefabs.FoamPrefab.Build("Lv3/foam"));
+			Host.RegisterPrefab("Lv3OilPopupGame", Prefabs.Lv3OilPopupGamePrefab.Build);
 
 			// level 4
 			Host.RegisterScene("Lv4", Scenes.Lv4.Build);
