@@ -29,6 +29,9 @@ namespace Player
 			// level 4
 
 			// level 5
+			Host.RegisterScene("Lv5", Scenes.Lv5.Build);
+			Host.RegisterPrefab("Lv5HandNailPopup", Prefabs.Lv5HandNailPopupPrefab.Build);
+			Host.RegisterPrefab("Lv5HandNailPopup2", Prefabs.Lv5HandNailPopup2Prefab.Build);
 
 			// level 6
 

@@ -14,7 +14,12 @@ namespace Player.Scenes
 			manager.uiController = ui;
 			manager.m_fullParticle = Player.Build.Particle("fullParticle", manager.transform);
 			manager.m_partParticle = Player.Build.Particle("partParticle", manager.transform);
+			return Ui(ui);
+		}
 
+		// the UI's own parts: a level with a second UI (Lv5's foot) builds that one with this alone
+		public static Transform Ui(BaseSalonUI ui)
+		{
 			Transform c = ui.transform;
 			ToolSidebar bar = Player.Build.Ui("ToolSideBar", c, 0, 0, 160, Screen.height).AddComponent<ToolSidebar>();
 			Pivot(bar.transform, 0, 0.5f);

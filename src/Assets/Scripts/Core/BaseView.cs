@@ -20,10 +20,27 @@ public class BaseView : MonoBehaviour
 
 	public event Action OnPreloaded;
 
+	private bool m_preloadWhenShown;
+
+	// a view that starts hidden (Lv5's foot) preloads once it is shown
 	public void StartPreLoad()
 	{
+		if (!gameObject.activeInHierarchy)
+		{
+			m_preloadWhenShown = true;
+			return;
+		}
 		isPreloading = true;
 		StartCoroutine(PreLoad());
+	}
+
+	void OnEnable()
+	{
+		if (m_preloadWhenShown)
+		{
+			m_preloadWhenShown = false;
+			StartPreLoad();
+		}
 	}
 
 	IEnumerator PreLoad()

@@ -116,6 +116,12 @@ public class BaseSalonUI : BaseView
 
 	public void HideProgressBar(float delay = 0)
 	{
+		// a UI being hidden (Lv5's hand as the foot comes) hears its tools end: its bar goes at once
+		if (!gameObject.activeInHierarchy)
+		{
+			m_progressBar.gameObject.SetActive(false);
+			return;
+		}
 		StartCoroutine(HideProgressBarLater(delay));
 	}
 
