@@ -43,6 +43,9 @@ namespace Player
 			Host.RegisterPrefab("Lv4/water", () => Prefabs.FoamPrefab.Build("Lv4/water.png"));
 
 			// level 5
+			Host.RegisterScene("Lv5", Scenes.Lv5.Build);
+			Host.RegisterPrefab("Lv5HandNailPopup", Prefabs.Lv5HandNailPopupPrefab.Build);
+			Host.RegisterPrefab("Lv5HandNailPopup2", Prefabs.Lv5HandNailPopup2Prefab.Build);
 
 			// level 6
 
