@@ -35,6 +35,8 @@ namespace Player
 			// level 7
 
 			// locks
+			Host.RegisterPrefab("IconParticle", Prefabs.IconParticlePrefab.Build);
+			Host.RegisterPrefab("ScenLocked", Prefabs.ScenLockedPrefab.Build);
 
 			// the template's other parts
 		}

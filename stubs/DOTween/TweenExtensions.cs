@@ -25,8 +25,10 @@ namespace DG.Tweening
 		}
 
 		// With complete, it first jumps to the end values and fires OnComplete (not for infinite loops, as in DOTween).
+		// A null tween is let be, as in DOTween.
 		public static void Kill(this Tween t, bool complete = false)
 		{
+			if (t == null) return;
 			t.DoKill(complete);
 		}
 

@@ -161,6 +161,7 @@ public class UITouchLock3 : UnityEngine.MonoBehaviour, UnityEngine.EventSystems.
 		transform.SetParent(UnityEngine.GameObject.FindGameObjectWithTag("Canvas").transform);
 		transform.localScale = UnityEngine.Vector3.one;
 		transform.localPosition = UnityEngine.Vector3.zero;
+		transform.GetComponent<IapPopup>().shopType = this.iapShopType;
 	}
 
 	private void OnUnlock()

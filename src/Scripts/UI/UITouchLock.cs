@@ -124,6 +124,7 @@ public class UITouchLock : MonoBehaviour, IPointerDownHandler, IPointerClickHand
         transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
         transform.localScale = Vector3.one;
         transform.localPosition = Vector3.zero;
+        transform.GetComponent<IapPopup>().shopType = this.iapShopType;
     }
 
     private void ShowVideoAlert()

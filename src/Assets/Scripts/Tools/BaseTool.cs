@@ -229,6 +229,7 @@ public class BaseTool : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
 		popup.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
 		popup.localScale = Vector3.one;
 		popup.localPosition = Vector3.zero;
+		popup.GetComponent<IapPopup>().shopType = iapShopType;
 	}
 
 	void OnUnlock()

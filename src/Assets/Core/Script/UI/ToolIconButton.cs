@@ -101,6 +101,7 @@ public class ToolIconButton : MonoBehaviour, IPointerClickHandler
 		iapObj.transform.SetParent (GameObject.FindGameObjectWithTag ("Canvas").transform);
 		iapObj.localScale = Vector3.one;
 		iapObj.localPosition = Vector3.zero;
+		iapObj.GetComponent<IapPopup> ().shopType = iapShopType;
 	}
 
 	void OnUnlock ()

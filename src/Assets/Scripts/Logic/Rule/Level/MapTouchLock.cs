@@ -124,6 +124,7 @@ public class MapTouchLock : MonoBehaviour {
 		shopPopup.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
 		shopPopup.localScale = Vector3.one;
 		shopPopup.localPosition = Vector3.zero;
+		shopPopup.GetComponent<IapPopup>().shopType = iapShopType;
 	}
 
 	private void OnUnlock(){
