@@ -37,6 +37,13 @@ namespace Player
 			// locks
 
 			// the template's other parts
+			Host.AddLayer("GroundScrollLayer", 8);
+			Host.RegisterScene("TestEntry", Scenes.TestEntry.Build);
+			Host.RegisterPrefab("PhotoPopUp", Prefabs.PhotoPopUpPrefab.Build);
+			Host.RegisterPrefab("Prefabs/PhotoPopUp", Prefabs.PhotoPopUpPrefab.Build);
+			Host.RegisterPrefab("LeavePagePopup", Prefabs.LeavePagePopupPrefab.Build);
+			Host.RegisterPrefab("IconParticle", Prefabs.IconParticlePrefab.Build);
+			Host.RegisterPrefab("TestEntryButton", Prefabs.TestEntryButtonPrefab.Build);
 		}
 	}
 }

@@ -18,6 +18,8 @@ namespace UnityEngine
 
 		public static void RegisterPrefab(string path, Func<GameObject> build) { s_prefabs[path] = build; }
 
+		public static void RegisterText(string path, string text) { Resources.AddText(path, text); }
+
 		// project settings: layer names
 		public static void AddLayer(string name, int layer) { LayerMask.s_layers[name] = layer; }
 

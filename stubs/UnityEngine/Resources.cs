@@ -31,6 +31,16 @@ namespace UnityEngine
 			return asset;
 		}
 
+		// a text file of the project's Resources, with what it holds
+		internal static void AddText(string path, string text)
+		{
+			TextAsset asset = new TextAsset();
+			asset.text = text;
+			asset.name = path;
+			asset.m_isAsset = true;
+			s_assets[typeof(TextAsset).Name + ":" + path] = asset;
+		}
+
 		internal static Object Placeholder(string name, Type type)
 		{
 			Object asset = null;

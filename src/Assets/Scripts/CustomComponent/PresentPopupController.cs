@@ -115,7 +115,7 @@ public class PresentPopupController : BasePopUp {
 		if (autoMap) {
 			Loading.Create("Map", 0f);
 		} else {
-			onCloseEvent();
+			Close();
 		}
 	}
 }
