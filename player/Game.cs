@@ -56,6 +56,12 @@ namespace Player
 			Host.RegisterPrefab("ScenLocked", Prefabs.ScenLockedPrefab.Build);
 
 			// the template's other parts
+			Host.AddLayer("GroundScrollLayer", 8);
+			Host.RegisterScene("TestEntry", Scenes.TestEntry.Build);
+			Host.RegisterPrefab("PhotoPopUp", Prefabs.PhotoPopUpPrefab.Build);
+			Host.RegisterPrefab("Prefabs/PhotoPopUp", Prefabs.PhotoPopUpPrefab.Build);
+			Host.RegisterPrefab("LeavePagePopup", Prefabs.LeavePagePopupPrefab.Build);
+			Host.RegisterPrefab("TestEntryButton", Prefabs.TestEntryButtonPrefab.Build);
 		}
 	}
 }
