@@ -42,6 +42,8 @@ namespace Player
 			// level 5
 
 			// level 6
+			Host.RegisterScene("Lv6", Scenes.Lv6.Build);
+			Host.RegisterPrefab("Lv6PopupGame", Prefabs.Lv6PopupGamePrefab.Build);
 
 			// level 7
 
