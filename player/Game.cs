@@ -48,6 +48,8 @@ namespace Player
 			Host.RegisterPrefab("Lv5HandNailPopup2", Prefabs.Lv5HandNailPopup2Prefab.Build);
 
 			// level 6
+			Host.RegisterScene("Lv6", Scenes.Lv6.Build);
+			Host.RegisterPrefab("Lv6PopupGame", Prefabs.Lv6PopupGamePrefab.Build);
 
 			// level 7
 
