@@ -44,6 +44,10 @@ namespace Player
 			// level 6
 
 			// level 7
+			Host.AddLayer("CaptureDesign", 9);
+			Host.RegisterScene("Lv7", Scenes.Lv7.Build);
+			Host.RegisterPrefab("Lv7PopupGame", Prefabs.Lv7PopupGamePrefab.Build);
+			Host.RegisterPrefab("Lv7PhotoPopUp", Prefabs.Lv7PhotoPopUpPrefab.Build);
 
 			// locks
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 // A mini-game in a popup: InitGame once its images are in, StartGame once it is open; Complete closes it, and
@@ -62,6 +63,23 @@ public class BasePopupGame : BasePopUp
 		{
 			m_closeDelegate(m_finish);
 		}
+	}
+
+	// the preloaded pictures the game handed over to the scene (Lv7's milk, in the bottle in the model's hand) stay
+	protected override void OnDestroy()
+	{
+		foreach (SpriteRenderer sr in FindObjectsOfType<SpriteRenderer>())
+		{
+			foreach (string path in new List<string>(loadedSprite.Keys))
+			{
+				if (sr.sprite == loadedSprite[path] && !sr.transform.IsChildOf(transform))
+				{
+					loadedSprite.Remove(path);
+					loadedTexture2D.Remove(path);
+				}
+			}
+		}
+		base.OnDestroy();
 	}
 
 	public void ShowProgressBar()
