@@ -52,6 +52,10 @@ namespace Player
 			Host.RegisterPrefab("Lv6PopupGame", Prefabs.Lv6PopupGamePrefab.Build);
 
 			// level 7
+			Host.AddLayer("CaptureDesign", 9);
+			Host.RegisterScene("Lv7", Scenes.Lv7.Build);
+			Host.RegisterPrefab("Lv7PopupGame", Prefabs.Lv7PopupGamePrefab.Build);
+			Host.RegisterPrefab("Lv7PhotoPopUp", Prefabs.Lv7PhotoPopUpPrefab.Build);
 
 			// locks
 			Host.RegisterPrefab("IconParticle", Prefabs.IconParticlePrefab.Build);
