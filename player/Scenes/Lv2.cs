@@ -40,30 +40,14 @@ namespace Player.Scenes
 			ui.m_spaView = view;
 
 			// foam over the hair, then the rinse that takes it away (the rinse's "Normal" picture shows at rest)
-			FoamTool foam = Salon.Tool<FoamTool>(ui, "Tool_foam", 250);
-			foam.foamPrefab = Resources.Load<Transform>("Lv2/Foam");
-			foam.foamAddContainer = foams;
-			foam.checkData = new ScribbleCheckData();
+			ScribbleCheckData points = new ScribbleCheckData();
 			for (float y = -0.9f; y < 1.2f; y += 0.5f)
 			{
-				for (float x = -1; x < 1.1f; x += 0.5f) foam.checkData.checkPoints.Add(new Vector2(x, y));
+				for (float x = -1; x < 1.1f; x += 0.5f) points.checkPoints.Add(new Vector2(x, y));
 			}
-			foam.checkData.gridSize = new Vector2(30, 30);
-			foam.onToolStart.AddListener(() => view.OnFoamToolStart(foam));
-			foam.onToolEnd.AddListener(view.OnFoamToolEnd);
-			foam.onAddProgress.AddListener(() => view.OnFoamToolProgress(foam));
-			foam.onAddComplete.AddListener(() => view.OnFoamToolComplete(foam));
-
-			FoamCleanTool rinse = Salon.Tool<FoamCleanTool>(ui, "Tool_foamClean", 250);
-			rinse.foamTools = new[] { foam };
-			rinse.collisionSoundPath = "Sound/rinse";
-			rinse.GetComponent<UGUIDrag>().dragTarget.gameObject.SetActive(false);
-			Player.Build.Image("Normal", rinse.transform).sprite = Resources.Load<Sprite>("Tools/Tool_foamClean");
-			rinse.onToolStart.AddListener(() => view.OnFoamCleanToolStart(rinse));
-			rinse.onToolEnd.AddListener(() => view.OnFoamCleanToolEnd(rinse));
-			rinse.onCleanProgress.AddListener(() => view.OnFoamCleanToolProgress(rinse));
-			rinse.onCleanComplete.AddListener(() => view.OnFoamCleanToolComplete(rinse));
-			rinse.gameObject.SetActive(false);
+			points.gridSize = new Vector2(30, 30);
+			FoamTool foam;
+			Salon.FoamAndRinse(view, 250, points, "Lv2/Foam", foams, out foam);
 
 			CollisionTriggerTool dryer = Salon.Tool<CollisionTriggerTool>(ui, "Tool_dryer", 130);
 			dryer.sendHoverEvtOnce = true;

@@ -92,24 +92,8 @@ namespace Player.Scenes
 			view.m_bowlTip.m_endPosTF = Player.Build.Go("end", view.m_bowlTip.transform, 250, 0).transform;
 
 			// foam over the body, then the rinse that takes it away (the rinse's "Normal" picture shows at rest)
-			FoamTool foam = Salon.Tool<FoamTool>(ui, "Tool_foam", 250);
-			foam.foamPrefab = Resources.Load<Transform>("Lv3/Foam");
-			foam.foamAddContainer = foams;
-			foam.checkData = Points(-1.2f, 1.2f, 0.4f, -0.8f, 0.8f, 0.4f, 30);
-			foam.onToolStart.AddListener(() => view.OnFoamToolStart(foam));
-			foam.onToolEnd.AddListener(view.OnFoamToolEnd);
-			foam.onAddProgress.AddListener(() => view.OnFoamToolProgress(foam));
-			foam.onAddComplete.AddListener(() => view.OnFoamToolComplete(foam));
-
-			FoamCleanTool rinse = Salon.Tool<FoamCleanTool>(ui, "Tool_foamClean", 250);
-			rinse.foamTools = new[] { foam };
-			rinse.GetComponent<UGUIDrag>().dragTarget.gameObject.SetActive(false);
-			Player.Build.Image("Normal", rinse.transform).sprite = Resources.Load<Sprite>("Tools/Tool_foamClean");
-			rinse.onToolStart.AddListener(() => view.OnFoamCleanToolStart(rinse));
-			rinse.onToolEnd.AddListener(() => view.OnFoamCleanToolEnd(rinse));
-			rinse.onCleanProgress.AddListener(() => view.OnFoamCleanToolProgress(rinse));
-			rinse.onCleanComplete.AddListener(() => view.OnFoamCleanToolComplete(rinse));
-			rinse.gameObject.SetActive(false);
+			FoamTool foam;
+			Salon.FoamAndRinse(view, 250, Points(-1.2f, 1.2f, 0.4f, -0.8f, 0.8f, 0.4f, 30), "Lv3/Foam", foams, out foam);
 
 			CollisionTriggerTool ance = Salon.Tool<CollisionTriggerTool>(ui, "Tool_ance", 130);
 			ance.collidersContainer = pimples;

@@ -74,29 +74,12 @@ namespace Player.Scenes
 				view.m_lazhiTools[i] = strip;
 			}
 
-			FoamTool foam = Salon.Tool<FoamTool>(ui, "Tool_foam", 250);
-			foam.checkData = Grid();
-			foam.foamPrefab = Resources.Load<Transform>("Lv4/foam");
-			foam.foamAddContainer = foams;
-			foam.onToolStart.AddListener(() => view.OnFoamToolStart(foam));
-			foam.onToolEnd.AddListener(view.OnFoamToolEnd);
-			foam.onAddProgress.AddListener(() => view.OnFoamToolProgress(foam));
-			foam.onAddComplete.AddListener(() => view.OnFoamToolComplete(foam));
-
-			// the shower rinses the foam off and leaves the legs wet (water drops the towel takes)
-			FoamCleanTool rinse = Salon.Tool<FoamCleanTool>(ui, "Tool_foamClean", 250);
-			rinse.foamTools = new[] { foam };
-			B.Image("Normal", rinse.transform).sprite = Resources.Load<Sprite>("Tools/Tool_foamClean");
-			rinse.GetComponent<UGUIDrag>().dragTarget.gameObject.SetActive(false);
-			rinse.onToolStart.AddListener(() => view.OnFoamCleanToolStart(rinse));
-			rinse.onToolEnd.AddListener(() => view.OnFoamCleanToolEnd(rinse));
-			rinse.onCleanProgress.AddListener(() => view.OnFoamCleanToolProgress(rinse));
-			rinse.onCleanComplete.AddListener(() => view.OnFoamCleanToolComplete(rinse));
+			FoamTool foam;
+			FoamCleanTool rinse = Salon.FoamAndRinse(view, 250, Grid(), "Lv4/foam", foams, out foam);
 			FoamTool drops = rinse.gameObject.AddComponent<FoamTool>();
 			drops.checkData = foam.checkData;
 			drops.foamPrefab = Resources.Load<Transform>("Lv4/water");
 			drops.foamAddContainer = water;
-			rinse.gameObject.SetActive(false);
 
 			FoamCleanTool towel = Salon.Tool<FoamCleanTool>(ui, "Tool_towel", 130);
 			towel.foamTools = new[] { drops };

@@ -70,6 +70,32 @@ namespace Player.Scenes
 			return tool;
 		}
 
+		// the foam tool, and the rinse that takes the foam away (hidden until the foam is done; its "Normal" picture
+		// shows at rest, its "Target" while dragged), both wired to the view's handlers
+		public static FoamCleanTool FoamAndRinse(BaseSpaView view, float y, ScribbleCheckData points, string foamPrefab, Transform foams, out FoamTool foam)
+		{
+			BaseSalonUI ui = view.m_spaUI;
+			FoamTool f = foam = Tool<FoamTool>(ui, "Tool_foam", y);
+			f.checkData = points;
+			f.foamPrefab = Resources.Load<Transform>(foamPrefab);
+			f.foamAddContainer = foams;
+			f.onToolStart.AddListener(() => view.OnFoamToolStart(f));
+			f.onToolEnd.AddListener(view.OnFoamToolEnd);
+			f.onAddProgress.AddListener(() => view.OnFoamToolProgress(f));
+			f.onAddComplete.AddListener(() => view.OnFoamToolComplete(f));
+
+			FoamCleanTool rinse = Tool<FoamCleanTool>(ui, "Tool_foamClean", y);
+			rinse.foamTools = new[] { f };
+			rinse.GetComponent<UGUIDrag>().dragTarget.gameObject.SetActive(false);
+			Player.Build.Image("Normal", rinse.transform).sprite = Resources.Load<Sprite>("Tools/Tool_foamClean");
+			rinse.onToolStart.AddListener(() => view.OnFoamCleanToolStart(rinse));
+			rinse.onToolEnd.AddListener(() => view.OnFoamCleanToolEnd(rinse));
+			rinse.onCleanProgress.AddListener(() => view.OnFoamCleanToolProgress(rinse));
+			rinse.onCleanComplete.AddListener(() => view.OnFoamCleanToolComplete(rinse));
+			rinse.gameObject.SetActive(false);
+			return rinse;
+		}
+
 		// a tap tool in the tool side bar: its picture "Image" and a UITouchScale whose click runs onClick
 		public static UITouchScale TapTool(BaseSalonUI ui, string name, float y, UnityAction onClick)
 		{
