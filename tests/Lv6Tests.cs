@@ -71,11 +71,7 @@ namespace Tests
 		[Fact]
 		public void StartWearsTheHairHeadwearAndBraidSavedInLevelTwo()
 		{
-			Play.Start("Map");
-			DatabaseKit.SaveIndex("HAIR_INDEX", 7);
-			DatabaseKit.SaveIndex("HEADWEAR_INDEX", 3);
-			DatabaseKit.SaveIndex("BRAID_INDEX", 2);
-			Play.Restart("Lv6");
+			Play.StartAfterLevelTwo("Lv6", 7, 3, 2);
 			Host.Run(0.5f);
 			Assert.False(Active(Bar + "Tool_fendi"));
 			Host.Run(2.5f);

@@ -62,11 +62,7 @@ namespace Tests
 		[Fact]
 		public void StartWearsTheHairHeadwearAndBraidFromLevelTwo()
 		{
-			Play.Start("Map");
-			DatabaseKit.SaveIndex("HAIR_INDEX", 2);
-			DatabaseKit.SaveIndex("HEADWEAR_INDEX", 3);
-			DatabaseKit.SaveIndex("BRAID_INDEX", 4);
-			Play.Restart("Lv7");
+			Play.StartAfterLevelTwo("Lv7", 2, 3, 4);
 			Host.Run(3);
 			Assert.Equal("Lv7/model.png", Worn("model").sprite.name);
 			Assert.Equal("Lv7/hair/front/faxing_2_m.png", Worn("hair_front").sprite.name);

@@ -31,6 +31,16 @@ namespace Tests
 			Host.Step();
 		}
 
+		// a level opened after level 2 saved these choices (levels 6 and 7 dress the model with them)
+		public static void StartAfterLevelTwo(string scene, int hair, int headwear, int braid)
+		{
+			Start("Map");
+			DatabaseKit.SaveIndex("HAIR_INDEX", hair);
+			DatabaseKit.SaveIndex("HEADWEAR_INDEX", headwear);
+			DatabaseKit.SaveIndex("BRAID_INDEX", braid);
+			Restart(scene);
+		}
+
 		// the home screen after its intro
 		public static void Home()
 		{
