@@ -198,8 +198,8 @@ namespace Tests
 			Assert.Null(Host.Find("Canvas/Lv3OilPopupGame"));
 			Assert.False(Ticked("Tool_oil"));
 			Assert.False(F("Canvas/hand").activeSelf);
-			Play.Tap(Bar + "Tool_oil");
-			Host.Run(1);
+			Drag(Bar + "Tool_oil", "View/oil");
+			Host.Run(3.5f);
 			Assert.True(F("Canvas/hand").activeSelf);
 			Host.DragOver(F("View/oil"), F("View/oil"));
 			Host.Run(3);

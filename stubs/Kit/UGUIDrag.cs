@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 // Drags a UI object: the drag target follows the pointer, hover messages go to this GameObject while the trigger
 // point overlaps 2D colliders, and on release the target glides home (where the drag started).
 // canDrag = false or enabled = false mid-drag ends the drag there, without OnEndDragAction: the target stays where it
-// is until someone calls BackPosition (the callers do, after their own animation).
+// is until someone calls BackPosition (the callers do, after their own animation); once home it can be dragged again.
 public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
 
@@ -120,6 +120,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		m_home.Put(dragTarget);
 		m_returning = false;
 		m_away = false;
+		m_canDrag = true;
 		if (OnTweenOverAction != null) OnTweenOverAction(this);
 	}
 
