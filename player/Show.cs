@@ -66,7 +66,8 @@ namespace Player
 			if (c is Collider2D col) return "[collider" + (col.enabled ? "" : " off") + "]";
 			if (c is ParticleSystem ps) return ps.isPlaying ? "[particles playing]" : null;
 			if (c is Animator an) return an.currentState.Length > 0 ? "[anim " + an.currentState + "]" : null;
-			if (c is Canvas || c is Camera || c is AudioSource) return null;
+			if (c is Canvas cv) return "[canvas order " + cv.sortingOrder + "]";
+			if (c is Camera || c is AudioSource) return null;
 			Behaviour be = c as Behaviour;
 			System.Reflection.PropertyInfo playing = c.GetType().GetProperty("isPlaying");
 			bool isPlaying = playing != null && playing.PropertyType == typeof(bool) && (bool)playing.GetValue(c);

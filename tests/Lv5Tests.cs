@@ -246,10 +246,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ShopOpenedFromALockedPenStopsPaintingUntilItCloses()
+		public void NailPopupKeepsTheLevelOffAndItsShopStopsPaintingUntilItCloses()
 		{
 			Open();
 			Polish("Hand", 3);
+			Play.Tap("HandUI/ToolSideBar/Tool_zhijiajian");
+			Host.Run(1);
+			Assert.False(Play.Heard("VO/39-"));
 			Tap("Lv5HandNailPopup", "SideBar2nd/content/PenCuIcons/11");
 			Host.Run(1);
 			Assert.NotNull(IapPopup.Instance);

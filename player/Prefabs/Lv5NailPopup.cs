@@ -5,8 +5,8 @@ using B = Player.Build;
 
 namespace Player.Prefabs
 {
-	// What both Lv5 nail popups hold (Lv5HandNailPopup, Lv5HandNailPopup2): their own canvas, drawn under the
-	// scene's canvas (the shop a locked icon opens goes there, over the popup); the nail's sprites and painter;
+	// What both Lv5 nail popups hold (Lv5HandNailPopup, Lv5HandNailPopup2): their own canvas, drawn over the
+	// scene's canvas (the shop a locked icon opens draws over every canvas); the nail's sprites and painter;
 	// the four benches; the second side bar whose content shows one icon bar (thick pen, thin pen: "-1" the eraser,
 	// "0".."11" the colours, the last two bought in the shop; seals, decorations: "0" none); Close, Apply all.
 	public class Lv5NailPopup
@@ -19,7 +19,7 @@ namespace Player.Prefabs
 
 		public static T Root<T>(string name, params string[] preloadSprites) where T : BasePopupGame
 		{
-			Canvas canvas = B.Canvas(name, -1);
+			Canvas canvas = B.Canvas(name, 10);
 			T popup = canvas.gameObject.AddComponent<T>();
 			popup.mask = B.Blocker("mask", canvas.transform);
 			popup.container = (RectTransform)B.Ui("container", canvas.transform, 0, 0, Screen.width, Screen.height).transform;
