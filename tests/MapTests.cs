@@ -61,7 +61,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TappingAnOpenNodeStartsItsLevelAndAGreyedOneDoesNothing()
+		public void TappingAnOpenNodeStartsItsLevelOnceAndAGreyedOneOrOneUnderAPopupDoesNothing()
 		{
 			OpenMap(1);
 			Play.Tap("Map/Lv3");
@@ -69,8 +69,18 @@ namespace Tests
 			Assert.False(Play.Heard("VO/5-Tokyo Body Ca"));
 			Assert.False(PlayerPrefs.HasKey("CurrentLv"));
 
+			Play.Tap("Canvas/btnReset");
+			Host.Run(2);
 			Play.Tap("Map/Lv2");
-			Assert.True(Play.Heard("VO/4-Beijing Hair"));
+			Host.Run(5);
+			Assert.False(Play.Heard("VO/4-Beijing Hair"));
+			Assert.False(PlayerPrefs.HasKey("CurrentLv"));
+			Play.Tap("ResetPopup/container/Btns/BtnNo");
+			Host.Run(2);
+
+			Play.Tap("Map/Lv2");
+			Play.Tap("Map/Lv2");
+			Assert.Single(Host.Lines, l => l.StartsWith("[audio] VO/4-Beijing Hair"));
 			Host.Run(10);
 			Assert.Equal(1, PlayerPrefs.GetInt("CurrentLv"));
 			Assert.Equal("Lv2", Host.ActiveScene);

@@ -1,8 +1,10 @@
 // Stand-in for the kit's SpriteLayerInputManager (taps on world sprites; written from its callers), see README.
 using UnityEngine;
+using UnityEngine.UI;
 
 // On a tap (mouse down, then up without moving far) on a 2D collider, sends "OnClick" with a TouchEvent to the
-// receiver (its own GameObject when not set). The collider hit is the top one under the pointer.
+// receiver (its own GameObject when not set). The collider hit is the top one under the pointer; a touch that begins
+// on an interface element taking raycasts (a popup's mask, a block layer) is the interface's and reaches no sprite.
 public class SpriteLayerInputManager : MonoBehaviour
 {
 	const float TapDistance = 10f;
@@ -21,7 +23,7 @@ public class SpriteLayerInputManager : MonoBehaviour
 	{
 		if (Input.GetMouseButtonDown(0))
 		{
-			m_pressed = true;
+			m_pressed = !OverInterface(Input.mousePosition);
 			m_pressPosition = Input.mousePosition;
 		}
 		if (!Input.GetMouseButtonUp(0) || !m_pressed) return;
@@ -35,5 +37,17 @@ public class SpriteLayerInputManager : MonoBehaviour
 		evt.pointerOnObject = hit.gameObject;
 		GameObject target = receiver != null ? receiver : gameObject;
 		target.SendMessage("OnClick", evt);
+	}
+
+	static bool OverInterface(Vector2 screenPoint)
+	{
+		foreach (Graphic g in FindObjectsOfType<Graphic>())
+		{
+			Vector2 local;
+			if (g.raycastTarget && g.GetComponentInParent<Canvas>() != null
+				&& RectTransformUtility.ScreenPointToLocalPointInRectangle(g.rectTransform, screenPoint, Camera.main, out local)
+				&& g.rectTransform.rect.Contains(local)) return true;
+		}
+		return false;
 	}
 }
