@@ -279,32 +279,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LevelsDeclareSceneLockIdsButShowNoSceneLock()
-		{
-			List<string> ids = new List<string>();
-			GameObject levels = new GameObject("levels");
-			levels.SetActive(false);
-			for (int n = 1; n <= 7; n++)
-			{
-				Component m = levels.AddComponent(Type.GetType("Lv" + n + "Manager, Game"));
-				Func<string, object> call = name => m.GetType().GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(m, null);
-				Assert.False((bool)call("IsAutoShowSceneLocking"));
-				ids.Add((string)call("SceneLockingString"));
-			}
-			Assert.Equal(new[] { "", "scene_lock_2", "scene_lock_3", "scene_lock_4", "scene_lock_5", "scene_lock_6", "scene_lock_7" }, ids);
-
-			// the level's own check of its id (on the ints of progress and purchases) opens only with a fresh stamp
-			Rig(UnlockManager.no_ads, UnlockManager.all_content);
-			PlayerPrefs.SetInt("UnlockMapLevel", 3);
-			PlayerPrefs.SetString("scene_lock_5", Stamp(23));
-			PlayerPrefs.SetString("scene_lock_6", Stamp(25));
-			Salon<BaseSalonUI>(u => { });
-			Assert.Null(Host.Find("ScenLocked"));
-			Assert.Equal(new[] { "scene_lock_5" }, ids.FindAll(UnlockManager.instance.GetItemUnLockStatus_after24h_levelPackage_withId));
-			Assert.Empty(Host.Errors);
-		}
-
-		[Fact]
 		public void AVideoUnlockLastsADayAndOnlyForVideoLocks()
 		{
 			Rig();

@@ -131,14 +131,14 @@ namespace Tests
 			Assert.Empty(Host.Errors);
 		}
 
-		// every picker, blush too, loads the image numbered one past its icon
+		// each picker's first icon loads image 1 (the blush icons are named after their image, counted from 1)
 		[Fact]
 		public void EachPickerLoadsTheImageAfterItsIconAndTicks()
 		{
 			Start();
 			for (int i = 0; i < 6; i++)
 			{
-				Pick(s_pickers[i], 0);
+				Pick(s_pickers[i], s_pickers[i] == "blush" ? 1 : 0);
 				Assert.True(Play.Heard("VO/" + (42 + i) + "-"));
 				Assert.Equal("Lv6/" + s_folders[i] + "/1.png", Sprite("View/" + s_pickers[i]));
 				Assert.True(Ticked("Tool_" + s_pickers[i]));

@@ -180,12 +180,9 @@ namespace Tests
 			Assert.Empty(Host.Errors);
 		}
 
-		// the level's end: unlock, star, and 2 s later the rate-us popup; however it closes, the map loads
-		[Theory]
-		[InlineData("BtnClose")]
-		[InlineData("Btns/BtnRateus")]
-		[InlineData("Btns/BtnWhy", "Btns/BtnNotnow")]
-		public void LevelEndUnlocksShowsTheStarThenRateUsThenTheMap(params string[] buttons)
+		// the level's end: unlock and the star (the rate-us popup and the map after it: Lv3Tests)
+		[Fact]
+		public void LevelEndUnlocksAndShowsTheStar()
 		{
 			PlayTo(4);
 			Assert.Equal(7, PlayerPrefs.GetInt("UnlockMapLevel"));
@@ -193,13 +190,6 @@ namespace Tests
 			ParticleSystem star = Play.Find("Lv7Manager/starBlinkSmall").GetComponent<ParticleSystem>();
 			Assert.True(star.isPlaying);
 			Assert.Equal(finish.position, star.transform.position);
-			Assert.Null(Host.Find("Canvas/RateUsPopUp"));
-
-			Host.Run(2.5f);
-			foreach (string b in buttons) Play.Tap("Canvas/RateUsPopUp/container/" + b);
-			Assert.Equal("Lv7", Host.ActiveScene);
-			Host.Run(4);
-			Assert.Equal("Map", Host.ActiveScene);
 			Assert.Empty(Host.Errors);
 		}
 	}

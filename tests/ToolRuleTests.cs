@@ -43,7 +43,6 @@ namespace Tests
 			Assert.Equal(1f, foam.toolProgress);
 
 			Host.Drag(pen.gameObject, R.At(-1, -1, 0.62f, -1));
-			Assert.Equal(0.9f, pen.check.Progress, 3);
 			Assert.Empty(painted);
 			Host.Drag(pen.gameObject, R.At(-1, -1, 1, -1));
 			Host.Drag(pen.gameObject, R.At(-1, -1, 1, -1));

@@ -77,7 +77,7 @@ namespace Player.Scenes
 			ui.m_Lv6EyeshadowIcons = Salon.Icons(ui, "Lv6EyeshadowIcons", 6, ui.OnEyeshadowIconsClick);
 			ui.m_Lv6EyelineIcons = Salon.Icons(ui, "Lv6EyelineIcons", 6, ui.OnEyelineIconsClick);
 			ui.m_Lv6LipIcons = Salon.Icons(ui, "Lv6LipIcons", 6, ui.OnLipIconsClick);
-			ui.m_Lv6BlushIcons = Salon.Icons(ui, "Lv6BlushIcons", 6, ui.OnBlushIconsClick);
+			ui.m_Lv6BlushIcons = Salon.Icons(ui, "Lv6BlushIcons", 6, ui.OnBlushIconsClick, 1);
 		}
 
 		// a picture on the model, shown once its image is loaded

@@ -186,7 +186,7 @@ public class Lv6ViewController : BaseDressupView
 
     public void ChangeBlush(int index)
     {
-        string spritePath = "Lv6/blusher/" + (index + 1) + ".png";
+        string spritePath = "Lv6/blusher/" + index + ".png";
         StartCoroutine(this.LoadSpriteAndReplace(spritePath, this.m_blush, (Texture2D obj) =>
         {
             this.m_blush.enabled = true;
