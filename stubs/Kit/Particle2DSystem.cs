@@ -10,9 +10,4 @@ public class Particle2DSystem : MonoBehaviour
 	{
 		isPlaying = true;
 	}
-
-	public void Stop()
-	{
-		isPlaying = false;
-	}
 }

@@ -10,9 +10,4 @@ public class Particle2DUGUI : MonoBehaviour
 	{
 		isPlaying = true;
 	}
-
-	public void Stop()
-	{
-		isPlaying = false;
-	}
 }

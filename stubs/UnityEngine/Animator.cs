@@ -3,13 +3,11 @@ namespace UnityEngine
 {
 	public sealed class Animator : Behaviour
 	{
-		public float speed = 1;
 		string m_state = "";
 
 		public string currentState { get { return m_state; } }
 
 		public void Play(string stateName) { Play(stateName, -1, 0); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, 0); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			m_state = stateName;

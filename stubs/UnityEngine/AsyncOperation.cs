@@ -6,7 +6,5 @@ namespace UnityEngine
 		internal bool m_isDone;
 
 		public bool isDone { get { return m_isDone; } }
-		public float progress { get { return m_isDone ? 1 : 0; } }
-		public bool allowSceneActivation = true;
 	}
 }

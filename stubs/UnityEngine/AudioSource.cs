@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		public void Stop() { m_endTime = -1; }
 
-		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale)
 		{
 			if (oneShot != null) Speak(oneShot, volume * volumeScale);

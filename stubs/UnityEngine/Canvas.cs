@@ -5,6 +5,5 @@ namespace UnityEngine
 	public sealed class Canvas : Behaviour
 	{
 		public int sortingOrder;
-		public bool overrideSorting;
 	}
 }

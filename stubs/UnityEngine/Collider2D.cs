@@ -4,10 +4,7 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger;
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
-		public bool OverlapPoint(Vector2 point) { return bounds.Contains(point); }
 	}
 }

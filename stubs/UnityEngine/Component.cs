@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component (engine stand-in, see README).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,8 +30,6 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return m_go.CompareTag(t); }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
@@ -65,7 +62,5 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public void SendMessage(string methodName, object value = null) { m_go.SendMessage(methodName, value); }
 	}
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Print("[log] " + message); }
-		public static void LogWarning(object message) { Host.Print("[warning] " + message); }
 		public static void LogError(object message) { Host.Error("[error] " + message); }
 	}
 }

@@ -26,13 +26,7 @@ namespace UnityEngine
 			Host.RegisterObject(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -139,7 +133,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_transform.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_transform.GetComponentInParent<T>(); }
 
@@ -150,25 +143,6 @@ namespace UnityEngine
 			foreach (GameObject go in Host.AllObjects())
 			{
 				if (go.m_tag == tag && go.activeInHierarchy) return go;
-			}
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Host.AllObjects())
-			{
-				if (go.m_tag == tag && go.activeInHierarchy) list.Add(go);
-			}
-			return list.ToArray();
-		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Host.AllObjects())
-			{
-				if (go.name == name && go.activeInHierarchy) return go;
 			}
 			return null;
 		}

@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public static void InitState(int seed) { s_random = new System.Random(seed); }
 
-		public static float value { get { return (float)s_random.NextDouble(); } }
-
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
 
 		// Max is exclusive, as in Unity; an empty range gives min.

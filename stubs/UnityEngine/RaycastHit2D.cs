@@ -6,8 +6,6 @@ namespace UnityEngine
 		public Collider2D collider;
 		public Vector2 point;
 
-		public Transform transform { get { return collider ? collider.transform : null; } }
-
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
 	public class SpaceAttribute : PropertyAttribute
 	{
 		public SpaceAttribute() { }
-		public SpaceAttribute(float height) { }
 	}
 }

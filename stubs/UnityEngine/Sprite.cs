@@ -5,19 +5,16 @@ namespace UnityEngine
 	{
 		Texture2D m_texture;
 		Rect m_rect;
-		Vector2 m_pivot;
 		float m_pixelsPerUnit = 100;
 
 		Sprite() { }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100, 0, SpriteMeshType.Tight); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight); }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType)
 		{
 			Sprite s = new Sprite();
 			s.m_texture = texture;
 			s.m_rect = rect;
-			s.m_pivot = pivot;
 			s.m_pixelsPerUnit = pixelsPerUnit;
 			s.name = texture != null ? texture.name : "";
 			return s;
@@ -26,10 +23,7 @@ namespace UnityEngine
 		public Texture2D texture { get { return m_texture; } }
 		public Rect rect { get { return m_rect; } }
 		public Rect textureRect { get { return m_rect; } }
-		public Vector2 pivot { get { return new Vector2(m_pivot.x * m_rect.width, m_pivot.y * m_rect.height); } }
-		public float pixelsPerUnit { get { return m_pixelsPerUnit; } }
 		public bool packed { get { return false; } }
-		public Bounds bounds { get { return new Bounds(Vector3.zero, WorldSize); } }
 
 		internal Vector2 WorldSize { get { return new Vector2(m_rect.width / m_pixelsPerUnit, m_rect.height / m_pixelsPerUnit); } }
 	}

@@ -6,8 +6,6 @@ namespace UnityEngine
 		public Sprite sprite;
 		public Color color = Color.white;
 		public Vector2 size;
-		public bool flipX;
-		public bool flipY;
 
 		public override Bounds bounds
 		{

@@ -10,6 +10,5 @@ namespace UnityEngine
 		public static float time { get { return s_time; } }
 		public static float deltaTime { get { return s_deltaTime; } }
 		public static int frameCount { get { return s_frameCount; } }
-		public static float timeScale = 1;
 	}
 }

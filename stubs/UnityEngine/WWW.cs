@@ -12,7 +12,6 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return false; } }
 		public bool isDone { get { return true; } }
 		public string error { get { return null; } }
-		public string url { get { return m_url; } }
 
 		public Texture2D texture { get { return Resources.Texture(AssetName); } }
 		public Texture2D textureNonReadable { get { return Resources.Texture(AssetName); } }

@@ -3,9 +3,7 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		public static void LoadScene(string sceneName) { Host.RequestScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Host.RequestScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Host.RequestScene(sceneName); }
-		public static Scene GetActiveScene() { return new Scene(Host.ActiveScene); }
 	}
 }
