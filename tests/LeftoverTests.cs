@@ -665,7 +665,7 @@ namespace Tests
 			Host.Run(0.5f);
 			Assert.True(Play.Heard("UI/rope_swing"));
 			Assert.False(bar.gameObject.activeSelf || bench.gameObject.activeSelf);
-			Assert.Equal(-90, X(bar), 1);
+			Assert.Equal(-200, X(bar), 1);
 			Assert.Empty(Host.Errors);
 		}
 

@@ -52,6 +52,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void InAPageViewOnlyASwipeUpPullsTheToolOut()
+		{
+			R.Start();
+			BaseTool tool = null;
+			R.Build(() =>
+			{
+				PageView pages = B.Ui("Pages", R.canvas, 0, -300, 400, 100).AddComponent<PageView>();
+				pages.content = (RectTransform)B.Ui("content", pages.transform).transform;
+				tool = R.Tool<BaseTool>(0, 0);
+				tool.transform.SetParent(pages.content, false);
+			});
+			List<int> starts = R.Count(tool.onToolStart);
+			Host.Drag(tool.gameObject, R.At(2, -3));
+			Host.Run(0.5f);
+			Assert.Empty(starts);
+			Host.Drag(tool.gameObject, R.At(0, -1));
+			Assert.Single(starts);
+		}
+
+		[Fact]
 		public void HoverTriggerHitsLiveCollidersOncePerDrag()
 		{
 			R.Start();
@@ -124,6 +144,18 @@ namespace Tests
 			Assert.Equal(new[] { 0f, 0.2f, 0.4f, 0.6f, 0.8f, 1f }, rinsed);
 			Assert.Single(clean);
 			Assert.Equal(0, face.childCount);
+
+			// after a reset, part of the foam is rinsed before the rest is put on: each counts afresh
+			foam.ResetStatus();
+			rinsed.Clear();
+			Host.Drag(foam.gameObject, R.At(-1.5f, 1, 0, 1));
+			Host.Drag(rinse.gameObject, R.At(-1.5f, 1, -0.75f, 1));
+			Host.Drag(foam.gameObject, R.At(-1.5f, 1, 1.5f, 1));
+			Host.Drag(rinse.gameObject, R.At(-1.5f, 1, 1.5f, 1));
+			Host.Run(0.5f);
+			Assert.Equal(new[] { 0f, 0.33f, 0.67f, 0f, 0.2f, 0.4f, 0.6f, 0.8f, 1f }, rinsed);
+			Assert.Equal(2, foamed.Count);
+			Assert.Equal(2, clean.Count);
 			Assert.Empty(Host.Errors);
 		}
 

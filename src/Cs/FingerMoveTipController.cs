@@ -78,6 +78,7 @@ public class FingerMoveTipController : MonoBehaviour
         }
         m_fingerTipSeq.Play().SetLoops(loop).OnComplete(() =>
         {
+            m_fingerTipSeq = null;
         });
     }
 
@@ -115,6 +116,7 @@ public class FingerMoveTipController : MonoBehaviour
         }
         m_fingerTipSeq.Play().SetLoops(loop).OnComplete(() =>
         {
+            m_fingerTipSeq = null;
         });
     }
 
@@ -147,6 +149,11 @@ public class FingerMoveTipController : MonoBehaviour
 
     public virtual void Close()
     {
+        if (!gameObject.activeInHierarchy)
+        {
+            Destroy(gameObject);
+            return;
+        }
         StartCoroutine(_Close());
     }
 

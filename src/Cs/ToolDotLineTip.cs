@@ -4,6 +4,7 @@ using UnityEngine;
 public class ToolDotLineTip : BaseTip
 {
     Sequence m_animSeq;
+    Sequence m_fadeOutSeq;
     void Start()
     {
 
@@ -39,7 +40,7 @@ public class ToolDotLineTip : BaseTip
 
     public override void StartAnim()
     {
-
+        m_fadeOutSeq.Kill();
         m_animSeq.Play();
         m_animSeq.Restart();
     }
@@ -57,6 +58,7 @@ public class ToolDotLineTip : BaseTip
             sr.gameObject.SetActive(false);
         });
         animSeq3.Play();
+        m_fadeOutSeq = animSeq3;
     }
 
     public override void StopAnimAndHide()

@@ -46,7 +46,7 @@ public class ToolSidebar : MonoBehaviour {
 	public void Hide () {
 		transform.DOKill (false);
 		AudioManager.Instance.PlaySoundEffect ("UI/rope_swing");
-		transform.GetComponent<RectTransform>().DOAnchorPosX(-90, 0.4f).SetEase(Ease.InBack).OnComplete(delegate () {
+		transform.GetComponent<RectTransform>().DOAnchorPosX(-m_moveOffset, 0.4f).SetEase(Ease.InBack).OnComplete(delegate () {
 			gameObject.SetActive (false);
 		});
 	}

@@ -163,6 +163,8 @@ public class BaseTool : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
         m_drag = GetComponent<UGUIDrag>();
         if (m_drag)
         {
+			if (m_pageView)
+				m_drag.DragValidCheckEvent += DragValidCheck; //in a page view only a swipe up pulls the tool out
 			m_drag.OnBeginDragAction += OnDragToolBegin;
 			m_drag.OnEndDragAction += OnDragToolEnd;
 			m_drag.OnDragAction += OnDragTool;

@@ -24,11 +24,11 @@ public class FoamCleanTool : BaseTool {
         }
         FoamTool.DisableCurrentFoamTool();
         m_OnToolStart.Invoke();
-        if (m_allFoamCount == 0) {
-            int fc = 0;
-            for(int i = 0; i < foamTools.Length; i++) {
-                fc += foamTools[i].foamCount;
-            }
+        int fc = 0;
+        for(int i = 0; i < foamTools.Length; i++) {
+            fc += foamTools[i].foamCount;
+        }
+        if (fc > m_allFoamCount) {
             m_allFoamCount = fc;
         }
     }
@@ -55,6 +55,7 @@ public class FoamCleanTool : BaseTool {
             GameAudio.Instance.PlaySound(collisionSoundPath, 1, 0 );
         }
         if (remainCount > 0 && usedFoamCount == 0) {
+            m_allFoamCount = 0;
             onCleanComplete.Invoke();
         }
     }

@@ -76,7 +76,9 @@ public class FoamTool : BaseTool {
         }
         if (!keepStatus) {
             for (int i = 0; i < foamAddContainer.childCount; i++) {
-                RemoveFoarmAnim(foamAddContainer.GetChild(i));
+                if (foamsDictionary.ContainsValue(foamAddContainer.GetChild(i))) {
+                    RemoveFoarmAnim(foamAddContainer.GetChild(i));
+                }
             }
             if (BaseTool.currentTool != null) {
                 if (BaseTool.currentTool is FoamTool) {
@@ -84,6 +86,7 @@ public class FoamTool : BaseTool {
                 }
             }
             ClearFoamData();
+            m_isComplete = false;
         }
     }
     public override void InitStatus() {

@@ -87,7 +87,7 @@ public class ScribbleCleanTool : BaseTool
 
 	public override void ResetStatus ()
 	{
-		
+		m_SendComplete = false;
 	}
 
 	public override void InitStatus ()

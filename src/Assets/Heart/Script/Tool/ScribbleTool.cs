@@ -30,6 +30,7 @@ public class ScribbleTool : BaseTool
 	public float completeRate = 0.9f;
 	bool m_SendComplete;
 	Vector3 m_cacheHandPos;
+	Coroutine m_fadeOutCoroutine;
 
 	#region các biến để s and control multitouch 
 	bool m_isMouseMoved;
@@ -118,8 +119,10 @@ public class ScribbleTool : BaseTool
 	public override void ResetStatus ()
 	{
 		if (!keepStatus) {
-			StopCoroutine (FadeOutPaintCanvas ());
-			StartCoroutine (FadeOutPaintCanvas ());
+			if (m_fadeOutCoroutine != null) {
+				StopCoroutine (m_fadeOutCoroutine);
+			}
+			m_fadeOutCoroutine = StartCoroutine (FadeOutPaintCanvas ());
 			m_SendComplete = false;
 		}
 		DisableCurrentScribbleTool ();

@@ -70,7 +70,7 @@ public class ToolBench : MonoBehaviour
         transform.DOKill();
 
         AudioManager.Instance.PlaySoundEffect("UI/rope_swing");
-        this.transform.GetComponent<RectTransform>().DOAnchorPosX(-90, 0.4f).SetEase(Ease.InBack).OnComplete(() =>
+        this.transform.GetComponent<RectTransform>().DOAnchorPosX(-m_moveOffset, 0.4f).SetEase(Ease.InBack).OnComplete(() =>
         {
             this.gameObject.SetActive(false);
         });
