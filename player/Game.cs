@@ -39,8 +39,8 @@ namespace Player
 			// level 4
 			Host.RegisterScene("Lv4", Scenes.Lv4.Build);
 			Host.RegisterPrefab("Lv4PopupGame", Prefabs.Lv4PopupGamePrefab.Build);
-			Host.RegisterPrefab("Lv4/foam", () => Prefabs.FoamPrefab.Build("Lv4/foam.png"));
-			Host.RegisterPrefab("Lv4/water", () => Prefabs.FoamPrefab.Build("Lv4/water.png"));
+			Host.RegisterPrefab("Lv4/foam", () => Prefabs.FoamPrefab.Build("Lv4/foam"));
+			Host.RegisterPrefab("Lv4/water", () => Prefabs.FoamPrefab.Build("Lv4/water"));
 
 			// level 5
 			Host.RegisterScene("Lv5", Scenes.Lv5.Build);

@@ -267,9 +267,9 @@ namespace Tests
 			Assert.Equal("SelectLevel/Hard/1.png", grade.m_targetImage.sprite.texture.name);
 			Assert.True(Array.TrueForAll(grade.m_stars, s => s.gameObject.activeSelf));
 			Assert.True(grade.m_tips[0].gameObject.activeSelf && !grade.m_tips[1].gameObject.activeSelf);
-			// all eight parts as the reference, over eight parts less four: 2, which the lines give "try more"
-			Assert.Equal(2f, PlayerPrefs.GetFloat("Level_score_1"));
-			Assert.True(Play.Heard("VO/random/Try more"));
+			// all eight judged parts as the reference: full marks, "perfect"
+			Assert.Equal(1f, PlayerPrefs.GetFloat("Level_score_1"));
+			Assert.True(Play.Heard("VO/random/Perfect") && !Play.Heard("VO/random/Try more"));
 
 			Play.Tap("Canvas/GradePopupController/container/Btns/BtnExit");
 			Host.Run(2);

@@ -74,6 +74,7 @@ namespace Tests
 			Host.Run(1);
 			Assert.True(Play.Heard("VO/31-"));
 			Assert.Equal(35, Play.Find("View/foam").transform.childCount);
+			Assert.Equal("Lv4/foam", Play.Find("View/foam").transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
 			Assert.False(Active(Bar + "Tool_foam"));
 			Assert.False(Usable("Tool_towel"));
 

@@ -231,7 +231,7 @@ namespace Tests
 				Assert.True(gem.GetComponent<SpriteRenderer>().enabled);
 				Assert.Equal("Lv6/popup/fubaoshi/2.png", gem.GetComponent<SpriteRenderer>().sprite.name);
 			}
-			Bench("shengzi", "shengziIcons1", 5);
+			Bench("shengzi", "shengziIcons2", 5);
 			Assert.True(Play.Heard("VO/53-"));
 			Assert.Equal("Lv6/popup/shengzi2/5.png", Sprite(Pop + "necklace/2/rope"));
 

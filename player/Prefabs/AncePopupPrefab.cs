@@ -21,7 +21,7 @@ namespace Player.Prefabs
 			}
 			popup.m_fingerSk = Player.Build.Go("finger", popup.container).AddComponent<Bone2D.Armature>();
 			popup.m_fingerSk.gameObject.AddComponent<Animator>();
-			popup.handMat = new Material();
+			popup.handMat = new Material(Shader.Find("Sprites/Default"));
 			popup.handMat.name = "hand";
 			popup.squeeze = popup.gameObject.AddComponent<AnceSqueeze>();
 			Popup.Button(popup, "BtnClose", 300, 220, popup.OnClickClose);

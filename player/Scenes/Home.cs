@@ -21,7 +21,7 @@ namespace Player.Scenes
 			manager.m_safa = Player.Build.Sprite("safa", view.transform, -3.5f, -1.5f);
 			Bone2D.Armature model = Player.Build.Go("model", view.transform, 8, -0.5f).AddComponent<Bone2D.Armature>();
 			Player.Build.Go("anim", model.transform).AddComponent<Animator>();
-			manager.m_modelMat = new Material();
+			manager.m_modelMat = new Material(Shader.Find("Sprites/Default"));
 			manager.m_modelMat.name = "home_model";
 			manager.togetherParticle = Player.Build.Particle("togetherParticle", view.transform);
 

@@ -105,7 +105,7 @@ namespace Player.Scenes
 			for (int style = 0; style < 5; style++)
 			{
 				p.mats[style] = new Material[5];
-				for (int n = 0; n < 5; n++) p.mats[style][n] = new Material() { name = "Lv5/" + x + "/style" + (style + 1) + "_" + (n + 1) };
+				for (int n = 0; n < 5; n++) p.mats[style][n] = new Material(Shader.Find("Sprites/Default")) { name = "Lv5/" + x + "/style" + (style + 1) + "_" + (n + 1) };
 			}
 
 			CollisionTriggerTool dirt = Salon.Tool<CollisionTriggerTool>(ui, "Tool_dirtyZhijia", 250);

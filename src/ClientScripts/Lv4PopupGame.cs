@@ -188,7 +188,7 @@ public class Lv4PopupGame : BasePopupGame
         yield return new WaitForSeconds(1);
 
         m_ningmengAnim.gameObject.SetActive(false);
-        tool.drager.dragTarget.gameObject.SetActive(false);
+        tool.drager.dragTarget.gameObject.SetActive(true);
 
         ChangeBowlState(1);
 

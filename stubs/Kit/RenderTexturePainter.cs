@@ -15,9 +15,9 @@ public class RenderTexturePainter : MonoBehaviour
 	public Texture2D sourceTexture;
 	public Texture2D penTex;
 	public Texture2D maskTexture;
-	// shaders: the engine stand-in has no Shader type, and the tools only copy these from one painter to another
-	public Object paintShader;
-	public Object scribbleShader;
+	// shaders: the tools only copy these from one painter to another
+	public Shader paintShader;
+	public Shader scribbleShader;
 	public float brushScale = 1;
 	public bool isErase;
 	public Color penColor = Color.white;
@@ -52,9 +52,9 @@ public class RenderTexturePainter : MonoBehaviour
 		int width = canvasWidth > 0 ? (int)canvasWidth : Texture2D.PlaceholderSize;
 		int height = canvasHeight > 0 ? (int)canvasHeight : Texture2D.PlaceholderSize;
 		renderTexture = new RenderTexture(width, height, 0);
-		penMat = new Material();
+		penMat = new Material(Shader.Find("Sprites/Default"));
 		penMat.mainTexture = penTex;
-		canvasMat = new Material();
+		canvasMat = new Material(Shader.Find("Sprites/Default"));
 		canvasMat.mainTexture = renderTexture;
 		MeshFilter filter = GetComponent<MeshFilter>();
 		if (filter == null) filter = gameObject.AddComponent<MeshFilter>();

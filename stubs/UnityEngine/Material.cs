@@ -9,7 +9,7 @@ namespace UnityEngine
 
 		public Texture mainTexture;
 
-		public Material() { }
+		public Material(Shader shader) { }
 
 		public void SetFloat(string name, float value) { m_floats[name] = value; }
 	}

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
-			GameObject prefab = Host.PrefabAsset(path);
+			GameObject prefab = type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type) ? Host.PrefabAsset(path) : null;
 			if (prefab != null)
 			{
 				if (type == typeof(GameObject) || type == typeof(Object)) return prefab;

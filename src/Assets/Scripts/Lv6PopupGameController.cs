@@ -185,7 +185,7 @@ public class Lv6PopupGameController : BasePopupGame
                 }
                 break;
             case 5:
-                ShowSideBar2nd(m_shengziIcons1);
+                ShowSideBar2nd(new RectTransform[] { m_shengziIcons1, m_shengziIcons2, m_shengziIcons3, m_shengziIcons4 }[m_typeIndex - 1]);
                 if (!m_shengziHadPlayedVoice)
                 {
                     m_shengziHadPlayedVoice = true;

@@ -74,14 +74,14 @@ public class GradePopupController : BasePopUp
             }
             total ++;
         }
-        m_totalScore = total - 4;
+        m_totalScore = total;
         return num;
     }
 
     void ShowScore()
     {
         int caluScore = GetScore();
-        float finalScore = (float)caluScore / (float)m_totalScore;
+        float finalScore = m_totalScore > 0 ? (float)caluScore / (float)m_totalScore : 0f;
         if(finalScore >= 0.5f)
         {
             m_stars[0].gameObject.SetActive(true);

@@ -239,9 +239,11 @@ public class Lv5HandNailPopupController2 : BasePopupGame
     Texture2D toTexture2D(RenderTexture rTex)
     {
         Texture2D tex = new Texture2D(rTex.width, rTex.height, TextureFormat.ARGB32, false);
+        RenderTexture currentActiveRT = RenderTexture.active;
         RenderTexture.active = rTex;
         tex.ReadPixels(new Rect(0, 0, rTex.width, rTex.height), 0, 0);
         tex.Apply();
+        RenderTexture.active = currentActiveRT;
         return tex;
     }
 

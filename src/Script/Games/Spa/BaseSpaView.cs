@@ -96,6 +96,11 @@ public class BaseSpaView : BaseSalonView
         {
             m_foamCleanToolTarget = tool.GetComponent<UGUIDrag>().dragTarget;
         }
+        if (null != m_foamCleanToolNormalDelay)
+        {
+            StopCoroutine(m_foamCleanToolNormalDelay);
+            StopCoroutine(m_foamCleanToolTargetDelay);
+        }
         m_foamCleanToolNormal.gameObject.SetActive(false);
         m_foamCleanToolTarget.gameObject.SetActive(true);
         if (null == m_spaUI)
@@ -108,10 +113,12 @@ public class BaseSpaView : BaseSalonView
 
     Transform m_foamCleanToolNormal;
     Transform m_foamCleanToolTarget;
+    Coroutine m_foamCleanToolNormalDelay;
+    Coroutine m_foamCleanToolTargetDelay;
     public void OnFoamCleanToolEnd(FoamCleanTool tool)
     {
-        StartCoroutine(OnFoamCleanToolEndSetActiveDelay(m_foamCleanToolNormal.gameObject, true, 0.45f));
-        StartCoroutine(OnFoamCleanToolEndSetActiveDelay(m_foamCleanToolTarget.gameObject, false, 0.45f));
+        m_foamCleanToolNormalDelay = StartCoroutine(OnFoamCleanToolEndSetActiveDelay(m_foamCleanToolNormal.gameObject, true, 0.45f));
+        m_foamCleanToolTargetDelay = StartCoroutine(OnFoamCleanToolEndSetActiveDelay(m_foamCleanToolTarget.gameObject, false, 0.45f));
         if (null == m_spaUI)
         {
             return;
@@ -254,11 +261,10 @@ public class BaseSpaView : BaseSalonView
     }
     private void OnMessyBrowDropToolUpdateProgress(CollisionTriggerTool tool)
     {
-        if (null == m_spaUI)
+        if (null != m_spaUI)
         {
-            return;
+            m_spaUI.UpdateProgressBar(OnMessyBrowDropToolCalculateProgress(tool));
         }
-        m_spaUI.UpdateProgressBar(OnMessyBrowDropToolCalculateProgress(tool));
         if (m_messyBrowDropToolHoverCount == m_messyBrowDropToolHoverAmout && 0 != m_messyBrowDropToolHoverAmout)
         {
             OnMessyBrowDropToolComplete(tool);
@@ -407,11 +413,10 @@ public class BaseSpaView : BaseSalonView
 
     private void OnAnceToolUpdateProgress(CollisionTriggerTool tool)
     {
-        if (null == m_spaUI)
+        if (null != m_spaUI)
         {
-            return;
+            m_spaUI.UpdateProgressBar(OnAnceToolCalculateProgress(tool));
         }
-        m_spaUI.UpdateProgressBar(OnAnceToolCalculateProgress(tool));
         if (m_anceToolHoverCount == m_anceToolHoverAmout && 0 != m_anceToolHoverAmout)
         {
             OnAnceToolComplete(tool);
@@ -471,11 +476,10 @@ public class BaseSpaView : BaseSalonView
 
     private void OnAnceCreamToolUpdateProgress(CollisionTriggerTool tool)
     {
-        if (null == m_spaUI)
+        if (null != m_spaUI)
         {
-            return;
+            m_spaUI.UpdateProgressBar(OnAnceCreamToolCalculateProgress(tool));
         }
-        m_spaUI.UpdateProgressBar(OnAnceCreamToolCalculateProgress(tool));
         if (m_anceCreamToolHoverCount == m_anceCreamToolHoverAmout && 0 != m_anceCreamToolHoverAmout)
         {
             OnAnceCreamToolComplete(tool);
@@ -741,10 +745,10 @@ public class BaseSpaView : BaseSalonView
     IEnumerator OnEyeMaskToolCompleteAnim(CollisionTriggerTool tool)
     {
         yield return new WaitForSeconds(5);
-        m_spaUI.ShowPlate();
         BlockLayer.Remove();
         if (null != m_spaUI)
         {
+            m_spaUI.ShowPlate();
             m_spaUI.HideProgressBar(0.25f);
         }
         for (int i = 0; i < m_hadHoverEyeMaskTFs.Count; i++)

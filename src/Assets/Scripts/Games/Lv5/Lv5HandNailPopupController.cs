@@ -273,9 +273,11 @@ public class Lv5HandNailPopupController : BasePopupGame
     Texture2D toTexture2D(RenderTexture rTex)
     {
         Texture2D dest = new Texture2D(rTex.width, rTex.height, TextureFormat.ARGB32, false);
+        RenderTexture currentActiveRT = RenderTexture.active;
         RenderTexture.active = rTex;
         dest.ReadPixels(new Rect(0, 0, rTex.width, rTex.height), 0, 0);
         dest.Apply();
+        RenderTexture.active = currentActiveRT;
         return dest;
     }
 

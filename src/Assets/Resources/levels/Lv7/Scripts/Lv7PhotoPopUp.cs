@@ -121,9 +121,6 @@ public class Lv7PhotoPopUp : BasePopupGame
         cam.Render();
         cam.targetTexture = null;
         GameObject.Destroy(go);
-        if (rt != null) {
-            RenderTexture.ReleaseTemporary(rt);
-        }
         saveImgParent.SetParent(oldParent);
         saveImgParent.localScale = oldScale;
         saveImgParent.localPosition = oldPos;
@@ -139,6 +136,9 @@ public class Lv7PhotoPopUp : BasePopupGame
         Messenger.DispatchEvent("event_capture_end");
 
         PerformKit.SaveRenderTextureToPNG(rt, "test", offset2, siz);
+        if (rt != null) {
+            RenderTexture.ReleaseTemporary(rt);
+        }
 
         return icon;
     }

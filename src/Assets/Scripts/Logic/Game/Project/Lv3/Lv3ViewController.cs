@@ -223,6 +223,7 @@ public class Lv3ViewController : BaseSpaView {
                 
                 m_oilDropDrop1.GetComponent<SpriteRenderer>().enabled = false;
                 m_oilDropDrop2.GetComponent<SpriteRenderer>().enabled = false;
+                m_oilDropDrop2.GetComponent<SpriteRenderer>().DOFade(1f, 0f);
 
                 m_oilDropDrop1.position = m_oilDropDrop1Pos;
             }
