@@ -350,8 +350,8 @@ namespace Tests
 			Host.Tap(present.box3.gameObject);
 			Host.Run(1);
 			Assert.False(present.GetComponent<Animator>().enabled);
-			Assert.Equal(0, present.box1.skeleton.a);
-			Assert.Equal(0, present.box2.skeleton.a);
+			Assert.Equal(0.9f, present.box1.skeleton.a, 3); // a tenth of its alpha a second
+			Assert.Equal(0.9f, present.box2.skeleton.a, 3);
 			Assert.Equal(present.moveCenter.localPosition, present.box3.transform.localPosition);
 			Assert.Equal("animation", present.box3.state.GetCurrent(0).animationName);
 			Assert.Equal("rewards/lv3.png", present.reward.sprite.texture.name);
@@ -676,6 +676,20 @@ namespace Tests
 			Host.RegisterText("StoryContentScripts/popup_text.csv", "1,rate_title,Rate us!\n2,rate_text,\"If you like it, \"\"rate\"\" it\"");
 			Assert.Equal("Rate us!", ConfigText.GetInstance().getValue("rate_title"));
 			Assert.Equal("If you like it, \"rate\" it", ConfigText.GetInstance().getValue("rate_text"));
+		}
+
+		[Fact]
+		public void APopupImageLoadedOverTheProjectsArtLeavesThatArtWhole()
+		{
+			Start();
+			BraidPopupGameController braid = BasePopUp.Show<BraidPopupGameController>("BraidPopupGame", null);
+			Sprite art = Resources.Load<Sprite>("Lv2/braid_popup/slide/1/state1_1");
+			braid.m_slide1.GetComponent<Image>().sprite = art; // the picture the prefab's slide holds
+			Host.Run(2);
+			Play.Tap("BraidPopupGame/container/select/1");
+			Host.Run(1);
+			Assert.True(art && art.texture);
+			Assert.Equal("Lv2/braid_popup/slide/1/state1_1.png", braid.m_slide1.GetComponent<Image>().sprite.name);
 		}
 
 		[Fact]

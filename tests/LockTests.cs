@@ -217,6 +217,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnIapLockWithItsOwnBadgeShowsItAndOpensTheShop()
+		{
+			Rig();
+			List<Component> locks = new List<Component>();
+			R.Build(() =>
+			{
+				foreach (string kind in new[] { "touch", "touch3", "map" })
+				{
+					dynamic l = Place(kind, kind, -400 + locks.Count * 400, Iap, Shop.Full_Decora);
+					l.iapUnlockSprite = Resources.Load<Sprite>("UI/lock_iap");
+					locks.Add(l);
+				}
+			});
+			Host.Tap(locks[0].gameObject);
+			ShopFor(Shop.Full_Decora);
+			Host.Tap(locks[1].gameObject);
+			ShopFor(Shop.Full_Decora);
+			Assert.False(((MapTouchLock)locks[2]).OnClick());
+			ShopFor(Shop.Full_Decora);
+			Assert.Equal("UI/lock_iap", locks[1].transform.Find("lockImg").GetComponent<UnityEngine.UI.Image>().sprite.name);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void SceneLockOffersTheShopThenALockAndTheWayToTheMap()
 		{
 			Rig();

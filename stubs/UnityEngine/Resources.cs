@@ -27,6 +27,7 @@ namespace UnityEngine
 			if (asset != null)
 			{
 				asset.m_isAsset = true;
+				if (asset is Sprite) ((Sprite)asset).texture.m_isAsset = true; // a sprite's texture is the project's too
 				s_assets[key] = asset;
 			}
 			return asset;

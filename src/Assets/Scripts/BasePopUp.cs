@@ -166,7 +166,10 @@ public class BasePopUp : MonoBehaviour
                             loadedSprite[asset.path + "/" + sprites[i].name] = sprites[i];
                         }
 
-                        loadedTexture2D[asset.path] = sprites[0].texture;
+                        if (sprites.Length > 0)
+                        {
+                            loadedTexture2D[asset.path] = sprites[0].texture;
+                        }
                     }
                     break;
             }           
@@ -357,8 +360,8 @@ public class BasePopUp : MonoBehaviour
                 if (sr.sprite && !sr.sprite.packed && sr.sprite.texture)
                 {
 
-                    UnityEngine.Object.DestroyImmediate(sr.sprite.texture, true);
-                    UnityEngine.Object.DestroyImmediate(sr.sprite, true);
+                    UnityEngine.Object.DestroyImmediate(sr.sprite.texture, false);
+                    UnityEngine.Object.DestroyImmediate(sr.sprite, false);
                 }
                 else
                 {
@@ -416,7 +419,10 @@ public class BasePopUp : MonoBehaviour
             {
                 Texture2D tex = www.textureNonReadable;
                 tex.wrapMode = TextureWrapMode.Clamp;
-                sr.texture = tex;
+                if (sr)
+                {
+                    sr.texture = tex;
+                }
 
                 tex.name = url;
 

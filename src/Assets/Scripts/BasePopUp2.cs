@@ -149,7 +149,8 @@ public class BasePopUp2 : MonoBehaviour
                             {
                                 loadedSprite[asset.path + "/" + items[i].name] = items[i];
                             }
-                            loadedTexture2D[asset.path] = items[0].texture;
+                            if (items.Length > 0)
+                                loadedTexture2D[asset.path] = items[0].texture;
                         }
                     }
                     break;
@@ -339,7 +340,8 @@ public class BasePopUp2 : MonoBehaviour
             {
                 Texture2D t2d = www.textureNonReadable;
                 t2d.wrapMode = TextureWrapMode.Clamp;
-                sr.texture = t2d;
+                if (sr)
+                    sr.texture = t2d;
                 t2d.name = url;
                 if (callBack != null)
                     callBack(t2d);

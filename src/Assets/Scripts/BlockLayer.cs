@@ -8,6 +8,11 @@ public class BlockLayer : MonoBehaviour
         blocks.Add(this);
     }
 
+    void OnDestroy()
+    {
+        blocks.Remove(this);
+    }
+
 
     public static void Show(string name = "BlockLayer2")
     {

@@ -61,6 +61,7 @@ public class ScenLockedController : MonoBehaviour
         else
         {
             mask.color = new Color(0, 0, 0, 0.5f);
+            m_yoyoTween.Kill(false);
             lockBtn.localScale = Vector3.zero;
             lockBtn.GetComponent<Button>().enabled = false;
 

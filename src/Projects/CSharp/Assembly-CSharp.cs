@@ -202,7 +202,7 @@ public class UITouchLock3 : UnityEngine.MonoBehaviour, UnityEngine.EventSystems.
 			UnityEngine.GameObject gameObject = new UnityEngine.GameObject("lockImg");
 			this.m_lockImg = gameObject.AddComponent<UnityEngine.UI.Image>();
 			this.m_lockImg.raycastTarget = false;
-			this.m_lockImg.sprite = this.adUnlockSprite;
+			this.m_lockImg.sprite = this.lockType == LockType.Iap ? this.iapUnlockSprite : this.adUnlockSprite;
 			if (string.IsNullOrEmpty(this.groupId))
 			{
 				this.m_lockImg.rectTransform.SetParent(base.transform);
@@ -281,7 +281,7 @@ public class UITouchScale : UnityEngine.MonoBehaviour, UnityEngine.EventSystems.
 			{
 				AudioManager.Instance.PlaySoundEffect(this.clickSound, 1f, 0f);
 			}
-			else if (this.m_defaultSoundConfig)
+			else if (this.m_defaultSoundConfig && string.IsNullOrEmpty(this.clickSound))
 			{
 				GameAudio.Instance.PlayTouchButton();
 			}

@@ -155,7 +155,7 @@ public class UITouchLock : MonoBehaviour, IPointerDownHandler, IPointerClickHand
             GameObject obj2 = new GameObject("lockImg");
             this.m_lockImg = obj2.AddComponent<Image>();
             this.m_lockImg.raycastTarget = false;
-            this.m_lockImg.sprite = this.adUnlockSprite;
+            this.m_lockImg.sprite = this.lockType == LockType.Iap ? this.iapUnlockSprite : this.adUnlockSprite;
             if (string.IsNullOrEmpty(this.groupId))
             {
                 this.m_lockImg.rectTransform.SetParent(base.transform);

@@ -179,6 +179,7 @@ public class HomeUIController : BaseView {
 		PlayerPrefs.Save ();
 	}
 	public void OnPlayButton() {
+		btnPlay.GetComponent<Button>().enabled = false;
 		StartCoroutine (PlayAnim ());
 	}
 

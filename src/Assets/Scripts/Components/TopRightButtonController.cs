@@ -218,7 +218,10 @@ public class TopRightButtonController : MonoBehaviour
         });
 
         if(btnShop)
-            btnShop.rectTransform.DOAnchorPos(btnListPos, 0.3f).SetEase(Ease.InBack);
+            btnShop.rectTransform.DOAnchorPos(btnListPos, 0.3f).SetEase(Ease.InBack).OnComplete(() =>
+            {
+                btnShop.gameObject.SetActive(false);
+            });
 
         btnList.GetComponent<Image>().sprite = btnOpenSprite;
         m_listOpened = false;

@@ -49,6 +49,10 @@ public class ConfigGameColor
 		};
         m_clothColors = new Color[] {
 		};
+        m_shoesColors = new Color[] {
+		};
+        m_penColors = new Color[] {
+		};
     }
 
     string ColorToHex(Color32 color)
@@ -119,10 +123,10 @@ public class ConfigGameColor
 
     public UnityEngine.Color GetPenColor(int index)
     {
-        if (index < 0 || index >= m_clothColors.Length)
+        if (index < 0 || index >= m_penColors.Length)
         {
             return UnityEngine.Color.black;
         }
-        return m_clothColors[index];
+        return m_penColors[index];
     }
 }

@@ -97,7 +97,7 @@ public class AudioManager : MonoBehaviour
 	{
 		foreach (KeyValuePair<string, AudioSource> kv in new List<KeyValuePair<string, AudioSource>>(m_musics))
 		{
-			if (string.Equals(kv.Value.clip.name, path, StringComparison.OrdinalIgnoreCase))
+			if (string.Equals(kv.Value.clip.name, path, StringComparison.OrdinalIgnoreCase) || path.EndsWith("/" + kv.Value.clip.name, StringComparison.OrdinalIgnoreCase))
 			{
 				StopMusicByGUID(kv.Key);
 			}

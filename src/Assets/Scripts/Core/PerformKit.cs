@@ -21,5 +21,6 @@ public static class PerformKit
 		RenderTexture.active = active;
 		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, name + ".png"), tex.EncodeToPNG());
+		UnityEngine.Object.Destroy(tex);
 	}
 }

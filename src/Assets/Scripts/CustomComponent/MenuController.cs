@@ -164,8 +164,12 @@ public class MenuController : BaseView {
     /// </summary>
     /// <param name="show"></param>
 	public void SetSwitchMenuActive(bool show){
-		btnSwitch.gameObject.SetActive (false);
+		btnSwitch.gameObject.SetActive (show);
 		btnSwitch.transform.localPosition = switchPos;
+		if(show){
+			RectTransform rt = btnSwitch.GetComponent<RectTransform> ();
+			rt.anchoredPosition = new Vector2 (-50, rt.anchoredPosition.y);
+		}
 	}
 
     /// <summary>

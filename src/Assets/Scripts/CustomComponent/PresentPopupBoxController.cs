@@ -26,7 +26,7 @@ public class PresentPopupBoxController : MonoBehaviour {
             return;
         }
 		if(startHide){
-			currentColor.a -= step;
+			currentColor.a -= step * Time.deltaTime;
 			if (currentColor.a < 0)
 				currentColor.a = 0;
 			sk.skeleton.SetColor (currentColor);

@@ -30,6 +30,8 @@ public class MapTreePath : MonoBehaviour {
 
         // 动画结束，停止动作
         if (Time.time - m_begin_time > m_animTime) {
+            m_size.y = m_isGo ? m_allHeight : 0;
+            UpdateHeight();
             StopAnim();
             return;
         }

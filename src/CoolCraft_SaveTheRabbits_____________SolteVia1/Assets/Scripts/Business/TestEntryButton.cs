@@ -17,7 +17,7 @@ public class TestEntryButton : MonoBehaviour
         {
             if (uniqueInstance == null)
             {
-                uniqueInstance = new TestEntryButton();
+                uniqueInstance = new GameObject("TestEntryButton").AddComponent<TestEntryButton>();
             }
             return uniqueInstance;
         }
@@ -46,10 +46,10 @@ public class TestEntryButton : MonoBehaviour
             string prefabName = "TestEntryButton";
             Transform button = Instantiate<Transform>(Resources.Load<Transform>(prefabName));
 
-            Transform canvas = GameObject.FindGameObjectWithTag("Canvas").transform;            //获取  canvas布局 
+            GameObject canvas = GameObject.FindGameObjectWithTag("Canvas");            //获取  canvas布局 
             if (canvas)
             {
-                button.SetParent(canvas);
+                button.SetParent(canvas.transform);
             }
         }
     }

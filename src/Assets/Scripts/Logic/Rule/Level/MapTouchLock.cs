@@ -168,7 +168,7 @@ public class MapTouchLock : MonoBehaviour {
 			if(!m_lockImg){
 				GameObject lockImgObj = new GameObject("lockImg");
 				m_lockImg = lockImgObj.AddComponent<SpriteRenderer>();
-				m_lockImg.sprite = adUnlockSprite;
+				m_lockImg.sprite = lockType == LockType.Iap ? iapUnlockSprite : adUnlockSprite;
 
 				m_lockImg.sortingOrder = 120;
 				m_lockImg.transform.SetParent(transform);
