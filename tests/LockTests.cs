@@ -223,9 +223,9 @@ namespace Tests
 			List<Component> locks = new List<Component>();
 			R.Build(() =>
 			{
-				foreach (string kind in new[] { "touch", "touch3", "map" })
+				foreach (string kind in new[] { "touch", "touch3", "map", "tool" })
 				{
-					dynamic l = Place(kind, kind, -400 + locks.Count * 400, Iap, Shop.Full_Decora);
+					dynamic l = Place(kind, kind, -450 + locks.Count * 300, Iap, Shop.Full_Decora);
 					l.iapUnlockSprite = Resources.Load<Sprite>("UI/lock_iap");
 					locks.Add(l);
 				}
@@ -235,6 +235,8 @@ namespace Tests
 			Host.Tap(locks[1].gameObject);
 			ShopFor(Shop.Full_Decora);
 			Assert.False(((MapTouchLock)locks[2]).OnClick());
+			ShopFor(Shop.Full_Decora);
+			Host.Tap(locks[3].gameObject);
 			ShopFor(Shop.Full_Decora);
 			Assert.Equal("UI/lock_iap", locks[1].transform.Find("lockImg").GetComponent<UnityEngine.UI.Image>().sprite.name);
 			Assert.Empty(Host.Errors);

@@ -296,7 +296,7 @@ public class BaseTool : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
 			GameObject lockTool = new GameObject("lockImg");
 			m_lockImg = lockTool.AddComponent<Image>();
 			m_lockImg.raycastTarget = false;
-			m_lockImg.sprite = adUnlockSprite;
+			m_lockImg.sprite = lockType == LockType.Iap ? iapUnlockSprite : adUnlockSprite;
 			if (string.IsNullOrEmpty(groupId))
 			{
 				m_lockImg.rectTransform.SetParent(transform);
