@@ -594,6 +594,11 @@ public class BaseSpaView : BaseSalonView
         {
             m_maskCleanToolTarget = tool.GetComponent<UGUIDrag>().dragTarget;
         }
+        if (null != m_maskCleanToolNormalDelay)
+        {
+            StopCoroutine(m_maskCleanToolNormalDelay);
+            StopCoroutine(m_maskCleanToolTargetDelay);
+        }
         m_maskCleanToolNormal.gameObject.SetActive(false);
         m_maskCleanToolTarget.gameObject.SetActive(true);
         if (null == m_spaUI)
@@ -612,10 +617,12 @@ public class BaseSpaView : BaseSalonView
 
     Transform m_maskCleanToolNormal;
     Transform m_maskCleanToolTarget;
+    Coroutine m_maskCleanToolNormalDelay;
+    Coroutine m_maskCleanToolTargetDelay;
     public void OnMaskCleanToolEnd(ScribbleCleanTool tool)
     {
-        StartCoroutine(OnMaskCleanToolEndSetActiveDelay(m_maskCleanToolNormal.gameObject, true, 0.45f));
-        StartCoroutine(OnMaskCleanToolEndSetActiveDelay(m_maskCleanToolTarget.gameObject, false, 0.45f));
+        m_maskCleanToolNormalDelay = StartCoroutine(OnMaskCleanToolEndSetActiveDelay(m_maskCleanToolNormal.gameObject, true, 0.45f));
+        m_maskCleanToolTargetDelay = StartCoroutine(OnMaskCleanToolEndSetActiveDelay(m_maskCleanToolTarget.gameObject, false, 0.45f));
         if (null == m_spaUI)
         {
             return;
