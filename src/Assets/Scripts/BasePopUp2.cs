@@ -190,7 +190,7 @@ public class BasePopUp2 : MonoBehaviour
                                     t2D = www.texture;
                                 else
                                     t2D = www.textureNonReadable;
-                                t2D.wrapMode = asset.warpMode == BasePageManager.TextureWrapMode.Clamp ? TextureWrapMode.Clamp : TextureWrapMode.Repeat;
+                                t2D.wrapMode = asset.warpMode == BasePageManager.WarpMode.Clamp ? TextureWrapMode.Clamp : TextureWrapMode.Repeat;
                                 t2D.filterMode = FilterMode.Bilinear;
                                 loadedTexture2D[asset.path] = t2D;
                                 if (asset.type == BasePageManager.AssetType.Sprite)

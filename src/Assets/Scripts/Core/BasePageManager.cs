@@ -24,31 +24,6 @@ public class BasePageManager : MonoBehaviour
 		Repeat
 	}
 
-	// BasePopUp2's name for the wrap modes: compares with an asset's WarpMode, and reads as the engine's
-	// TextureWrapMode where this class names that one (LoadAsset)
-	public struct TextureWrapMode
-	{
-		public static readonly TextureWrapMode Clamp = new TextureWrapMode(WarpMode.Clamp);
-		public static readonly TextureWrapMode Repeat = new TextureWrapMode(WarpMode.Repeat);
-
-		readonly WarpMode m_mode;
-
-		TextureWrapMode(WarpMode mode)
-		{
-			m_mode = mode;
-		}
-
-		public static implicit operator WarpMode(TextureWrapMode mode)
-		{
-			return mode.m_mode;
-		}
-
-		public static implicit operator UnityEngine.TextureWrapMode(TextureWrapMode mode)
-		{
-			return mode.m_mode == WarpMode.Repeat ? UnityEngine.TextureWrapMode.Repeat : UnityEngine.TextureWrapMode.Clamp;
-		}
-	}
-
 	[Serializable]
 	public class Asset
 	{
