@@ -238,8 +238,7 @@ public class Lv6PopupGameController : BasePopupGame
     {
         if (m_mabuToolHoverFace == null)
         {
-            ToolHoverFade tool2 = null;
-            tool2 = new ToolHoverFade()
+            m_mabuToolHoverFace = new ToolHoverFade()
             {
                 m_target = target,
                 m_keepTime = 2,
@@ -255,7 +254,6 @@ public class Lv6PopupGameController : BasePopupGame
                     OnMabuToolFinsh(tool);
                 },
             };
-            m_mabuToolHoverFace = tool2;
         }
         return m_mabuToolHoverFace;
     }
@@ -263,10 +261,10 @@ public class Lv6PopupGameController : BasePopupGame
     public void OnMabuToolHover(CollisionTriggerTool tool)
     {
         SpriteRenderer target = tool.currentCollider.GetComponent<SpriteRenderer>();
-        ToolHoverFade tool2=GetMabuToolHoverFade(target, tool);
-        if (tool2 != null)
+        ToolHoverFade hoverFade=GetMabuToolHoverFade(target, tool);
+        if (hoverFade != null)
         {
-            tool2.OnHover();
+            hoverFade.OnHover();
         }
     }
 
@@ -312,8 +310,7 @@ public class Lv6PopupGameController : BasePopupGame
     {
         if (m_jiguangqiangToolHoverFace == null)
         {
-            ToolHoverFade tool2 = null;
-            tool2 = new ToolHoverFade()
+            m_jiguangqiangToolHoverFace = new ToolHoverFade()
             {
                 m_target = target,
                 m_keepTime = 2,
@@ -329,7 +326,6 @@ public class Lv6PopupGameController : BasePopupGame
                     OnJiguangqiangToolFinsh(tool);
                 },
             };
-            m_jiguangqiangToolHoverFace = tool2;
         }
         return m_jiguangqiangToolHoverFace;
     }
@@ -337,10 +333,10 @@ public class Lv6PopupGameController : BasePopupGame
     public void OnJiguangqiangToolHover(CollisionTriggerTool tool)
     {
         SpriteRenderer target = tool.currentCollider.GetComponent<SpriteRenderer>();
-        ToolHoverFade tool2 = GetJiguangqiangToolHoverFade(target, tool);
-        if (tool2 != null)
+        ToolHoverFade hoverFade = GetJiguangqiangToolHoverFade(target, tool);
+        if (hoverFade != null)
         {
-            tool2.OnHover();
+            hoverFade.OnHover();
         }
     }
 
@@ -368,8 +364,8 @@ public class Lv6PopupGameController : BasePopupGame
     {
         int index = int.Parse(tf.name);
         GameAudio.Instance.PlayRandomSound();
-        string lv6Name = "Lv6/popup/zhubaoshi/" + index + ".png";
-        StartCoroutine(LoadSpriteAndReplace(lv6Name, m_zhubaoshi,delegate (Texture2D obj)
+        string spritePath = "Lv6/popup/zhubaoshi/" + index + ".png";
+        StartCoroutine(LoadSpriteAndReplace(spritePath, m_zhubaoshi,delegate (Texture2D obj)
         {
             m_zhubaoshi.enabled = true;
         }));
@@ -380,8 +376,8 @@ public class Lv6PopupGameController : BasePopupGame
         GameAudio.Instance.PlayRandomSound();
 
         SpriteRenderer firstSR = m_fubaoshis[0];
-        string lv1Name = "Lv6/popup/fubaoshi/" + index + ".png";
-        StartCoroutine(LoadSpriteAndReplace(lv1Name, firstSR,delegate (Texture2D obj)
+        string spritePath = "Lv6/popup/fubaoshi/" + index + ".png";
+        StartCoroutine(LoadSpriteAndReplace(spritePath, firstSR,delegate (Texture2D obj)
         {
             firstSR.enabled = true;
             for (int i = 1; i < m_fubaoshis.Count; i++)
@@ -396,8 +392,8 @@ public class Lv6PopupGameController : BasePopupGame
     {
         int index = int.Parse(tf.name);
         GameAudio.Instance.PlayRandomSound();
-        string lv1Name = "Lv6/popup/shengzi"+m_typeIndex + "/" + index + ".png";
-        StartCoroutine(LoadSpriteAndReplace(lv1Name, m_shengzi,delegate (Texture2D obj)
+        string spritePath = "Lv6/popup/shengzi"+m_typeIndex + "/" + index + ".png";
+        StartCoroutine(LoadSpriteAndReplace(spritePath, m_shengzi,delegate (Texture2D obj)
         {
             m_shengzi.enabled = true;
         }));

@@ -58,7 +58,6 @@ public class MenuController : BaseView {
 		btnSkip.Find ("Img").GetComponent<Animator> ().enabled = true;
 	}
 
-	private static Action nd;
 	public void ChangeSkipImage(){
 	}
 

@@ -50,15 +50,15 @@ public class ToolDotLineTip : BaseTip
         m_animSeq.Pause();
 
         SpriteRenderer sr = GetComponent<SpriteRenderer>();
-        Sequence animSeq3 = DOTween.Sequence();
-        animSeq3.SetAutoKill(true);
-        animSeq3.Append(sr.DOFade(0, 0.5f).SetEase(Ease.Linear));
-        animSeq3.AppendCallback(() =>
+        Sequence fadeOutSeq = DOTween.Sequence();
+        fadeOutSeq.SetAutoKill(true);
+        fadeOutSeq.Append(sr.DOFade(0, 0.5f).SetEase(Ease.Linear));
+        fadeOutSeq.AppendCallback(() =>
         {
             sr.gameObject.SetActive(false);
         });
-        animSeq3.Play();
-        m_fadeOutSeq = animSeq3;
+        fadeOutSeq.Play();
+        m_fadeOutSeq = fadeOutSeq;
     }
 
     public override void StopAnimAndHide()

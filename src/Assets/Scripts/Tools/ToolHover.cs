@@ -42,16 +42,16 @@ public class ToolHover
 				this.m_progressUpdateAction(this.m_progress);
 			}
 		}
-		bool flag = false;
+		bool isOkToEnd = false;
 		if (this.m_isFade)
 		{
-			flag = (this.m_progress < this.m_finishProgress);
+			isOkToEnd = (this.m_progress < this.m_finishProgress);
 		}
 		else
 		{
-			flag = (this.m_progress > this.m_finishProgress);
+			isOkToEnd = (this.m_progress > this.m_finishProgress);
 		}
-		if (flag && this.m_progressFinishAction != null && !this.m_isFinish)
+		if (isOkToEnd && this.m_progressFinishAction != null && !this.m_isFinish)
 		{
 			this.m_progressFinishAction();
 			this.m_isFinish = true;

@@ -15,16 +15,16 @@ public class ToolHoverAnimHelper : UnityEngine.MonoBehaviour
 		tool.drager.enabled = false;
 		if (removeCollider)
 		{
-			UnityEngine.Collider2D component = target.GetComponent<UnityEngine.Collider2D>();
-			System.Collections.Generic.List<UnityEngine.Collider2D> list = new System.Collections.Generic.List<UnityEngine.Collider2D>();
+			UnityEngine.Collider2D targetCollider = target.GetComponent<UnityEngine.Collider2D>();
+			System.Collections.Generic.List<UnityEngine.Collider2D> keptColliders = new System.Collections.Generic.List<UnityEngine.Collider2D>();
 			for (int i = 0; i < tool.colliders.Length; i++)
 			{
-				if (component != tool.colliders[i])
+				if (targetCollider != tool.colliders[i])
 				{
-					list.Add(tool.colliders[i]);
+					keptColliders.Add(tool.colliders[i]);
 				}
 			}
-			tool.colliders = list.ToArray();
+			tool.colliders = keptColliders.ToArray();
 		}
 		if (action != null)
 		{

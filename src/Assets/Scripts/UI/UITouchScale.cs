@@ -102,19 +102,19 @@ public class UITouchScale : UnityEngine.MonoBehaviour, UnityEngine.EventSystems.
 		}
 		else
 		{
-			DG.Tweening.Sequence sequence2 = DG.Tweening.DOTween.Sequence();
+			DG.Tweening.Sequence sequence = DG.Tweening.DOTween.Sequence();
 			if (this.baseScale.x * this.baseScale.y > 0f)
 			{
-				sequence2.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x + this.changeScale, this.baseScale.y - this.changeScale, 1f), this.during / 4f));
-				sequence2.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x - this.changeScale, this.baseScale.y + this.changeScale, 1f), this.during / 4f));
+				sequence.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x + this.changeScale, this.baseScale.y - this.changeScale, 1f), this.during / 4f));
+				sequence.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x - this.changeScale, this.baseScale.y + this.changeScale, 1f), this.during / 4f));
 			}
 			else
 			{
-				sequence2.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x - this.changeScale, this.baseScale.y - this.changeScale, 1f), this.during / 4f));
-				sequence2.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x + this.changeScale, this.baseScale.y + this.changeScale, 1f), this.during / 4f));
+				sequence.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x - this.changeScale, this.baseScale.y - this.changeScale, 1f), this.during / 4f));
+				sequence.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x + this.changeScale, this.baseScale.y + this.changeScale, 1f), this.during / 4f));
 			}
-			sequence2.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x, this.baseScale.y, 1f), this.during / 3f));
-			sequence2.Play<DG.Tweening.Sequence>();
+			sequence.Append(this.target.DOScale(new UnityEngine.Vector3(this.baseScale.x, this.baseScale.y, 1f), this.during / 3f));
+			sequence.Play<DG.Tweening.Sequence>();
 		}
 	}
 }

@@ -53,10 +53,10 @@ public class FoamTool : BaseTool {
         if (BaseTool.currentTool != null) {
             if (BaseTool.currentTool is FoamTool) {
                 BaseTool.currentTool.ResetAnim();
-                var earserTool = BaseTool.currentTool as FoamTool;
+                var foamTool = BaseTool.currentTool as FoamTool;
                 BaseTool.currentTool = null;
-                if (earserTool.tool_used_sprite != null) {
-                    earserTool.tool_default_Image.sprite = earserTool.m_tool_default_sprite;
+                if (foamTool.tool_used_sprite != null) {
+                    foamTool.tool_default_Image.sprite = foamTool.m_tool_default_sprite;
                 }
             }
         }

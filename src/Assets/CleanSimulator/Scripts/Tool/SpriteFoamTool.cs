@@ -42,22 +42,22 @@ public class SpriteFoamTool : MonoBehaviour
         {
             for (int i = 0; i < this.foamZonePoints.Count; i++)
             {
-                Vector2 vector2 = this.foamZonePoints[i];
-                string str = vector2.x + "-" + vector2.y;
-                if ((!this.foamsDictionary.ContainsKey(str) && (Vector2.Distance(localPos, vector2) < (this.m_checkData.gridSize.x * 0.01f))))
+                Vector2 point = this.foamZonePoints[i];
+                string posKey = point.x + "-" + point.y;
+                if ((!this.foamsDictionary.ContainsKey(posKey) && (Vector2.Distance(localPos, point) < (this.m_checkData.gridSize.x * 0.01f))))
                 {
                     Transform foam = UnityEngine.Object.Instantiate<Transform>(this.foamPrefab);
                     foam.parent = this.foamAddContainer;
                     foam.localScale = Vector3.zero;
-                    foam.localPosition = new Vector3(vector2.x + UnityEngine.Random.Range(-this.randomOffset, this.randomOffset), vector2.y + UnityEngine.Random.Range(-this.randomOffset, this.randomOffset), ((float)-this.foamAddContainer.childCount) * 0.01f);
+                    foam.localPosition = new Vector3(point.x + UnityEngine.Random.Range(-this.randomOffset, this.randomOffset), point.y + UnityEngine.Random.Range(-this.randomOffset, this.randomOffset), ((float)-this.foamAddContainer.childCount) * 0.01f);
                     foam.DOScale((this.foamPrefab.localScale.x + UnityEngine.Random.Range(-this.randomScale, this.randomScale)), 0.3f);
-                    this.foamsDictionary[str] = foam;
+                    this.foamsDictionary[posKey] = foam;
                     if (!string.IsNullOrEmpty(this.addFoamSoundPath))
                     {
                         AudioManager.Instance.PlaySoundEffect(this.addFoamSoundPath, 1f, 0f);
                     }
-                    float num2 = ((float)this.foamsDictionary.Count) / ((float)this.m_checkData.checkPoints.Count);
-                    if (num2 >= this.addFoamCompleteRate)
+                    float progress = ((float)this.foamsDictionary.Count) / ((float)this.m_checkData.checkPoints.Count);
+                    if (progress >= this.addFoamCompleteRate)
                     {
                         if (!string.IsNullOrEmpty(this.dragingToolSoundPath))
                         {
@@ -149,15 +149,15 @@ public class SpriteFoamTool : MonoBehaviour
 
     public void RemoveFoam(Vector3 worldPos, float radius)
     {
-        Vector2 vector = this.foamAddContainer.InverseTransformPoint(worldPos);
+        Vector2 localPos = this.foamAddContainer.InverseTransformPoint(worldPos);
         for (int i = 0; i < this.foamZonePoints.Count; i++)
         {
-            Vector2 vector2 = this.foamZonePoints[i];
-            string str = vector2.x + "-" + vector2.y;
-            if (this.foamsDictionary.ContainsKey(str) && (Vector2.Distance(vector, vector2) < radius))
+            Vector2 point = this.foamZonePoints[i];
+            string posKey = point.x + "-" + point.y;
+            if (this.foamsDictionary.ContainsKey(posKey) && (Vector2.Distance(localPos, point) < radius))
             {
-                this.RemoveFoarmAnim(this.foamsDictionary[str]);
-                this.foamsDictionary.Remove(str);
+                this.RemoveFoarmAnim(this.foamsDictionary[posKey]);
+                this.foamsDictionary.Remove(posKey);
             }
         }
         if (this.onProgress != null)

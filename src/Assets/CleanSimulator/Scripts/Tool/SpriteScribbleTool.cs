@@ -46,25 +46,25 @@ public class SpriteScribbleTool : MonoBehaviour
     {
         Transform triggerPos = obj.triggerPos ? obj.triggerPos : obj.dragTarget;
         Vector3 position = Camera.main.WorldToScreenPoint(triggerPos.position);
-        bool flag = true;
-        float num = 0f;
+        bool allOver = true;
+        float progressSum = 0f;
         for (int i = 0; i < this.painters.Length; i++)
         {
             this.painters[i].Drawing(position, null, false);
             this.m_checkers[i].Drawing(position, null);
             if (this.m_checkers[i].Progress < this.checkOverRate)
             {
-                flag = false;
+                allOver = false;
             }
-            num += this.m_checkers[i].Progress;
+            progressSum += this.m_checkers[i].Progress;
         }
-        if (flag)
+        if (allOver)
         {
             this.OnOver();
         }
         else if (this.onProgress != null)
         {
-            this.onProgress((num / ((float)this.painters.Length)) + (1f - this.checkOverRate));
+            this.onProgress((progressSum / ((float)this.painters.Length)) + (1f - this.checkOverRate));
         }
     }
 

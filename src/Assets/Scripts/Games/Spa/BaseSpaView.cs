@@ -700,8 +700,8 @@ public class BaseSpaView : BaseSalonView
         tool.currentCollider.transform.gameObject.SetActive(false);
         // Open mask
         ToolHoverAttachHelper helper = new ToolHoverAttachHelper();
-        int lvIndex = int.Parse(tool.transform.name) + 1;
-        string path = StringKit.CombineString("Lv1/eyemask/", lvIndex.ToString(), ".png");
+        int maskIndex = int.Parse(tool.transform.name) + 1;
+        string path = StringKit.CombineString("Lv1/eyemask/", maskIndex.ToString(), ".png");
         helper.AttachGameObject(tool, tool.currentCollider.transform.parent.gameObject, true, path, this);
         helper.SetFinishCallBack(delegate()
             {

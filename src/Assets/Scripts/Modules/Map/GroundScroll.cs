@@ -130,14 +130,14 @@ public class GroundScroll : MonoBehaviour
         float deltaInterpolate = 0f;
         //惯性系数
         float maxVauleOftouchUpSpeed = 3000f;
-        float abc = 0;
+        float extraDistance = 0;
         float minMaxDist = (m_deltaScrollDistanceMax - m_deltaScrollDistanceMin);
-        abc = minMaxDist / maxVauleOftouchUpSpeed * deltaVelocityX;
-        if (abc > minMaxDist)
+        extraDistance = minMaxDist / maxVauleOftouchUpSpeed * deltaVelocityX;
+        if (extraDistance > minMaxDist)
         {
-            abc = minMaxDist;
+            extraDistance = minMaxDist;
         }
-        m_deltaScrollDistance = m_deltaScrollDistanceMin + abc;
+        m_deltaScrollDistance = m_deltaScrollDistanceMin + extraDistance;
     }
 
     private void Start()

@@ -72,7 +72,7 @@ public class Lv6ViewController : BaseDressupView
     }
     
     private ToolHoverFade m_fendiToolHoverFace;
-    private ToolHoverFade GetDirtyZhijiaToolHoverFade(SpriteRenderer target, CollisionTriggerTool tool)
+    private ToolHoverFade GetFendiToolHoverFade(SpriteRenderer target, CollisionTriggerTool tool)
     {
         if (null == m_fendiToolHoverFace)
         {   
@@ -98,7 +98,7 @@ public class Lv6ViewController : BaseDressupView
     public void OnFendiToolHover(CollisionTriggerTool tool)
     {
         SpriteRenderer target = tool.currentCollider.GetComponent<SpriteRenderer>();
-        ToolHoverFade toolHoverFace = GetDirtyZhijiaToolHoverFade(target, tool);
+        ToolHoverFade toolHoverFace = GetFendiToolHoverFade(target, tool);
         if (null != toolHoverFace) {
             toolHoverFace.OnHover();
         }

@@ -25,7 +25,7 @@ public class Lv7PopupGameController : BasePopupGame
     public bool[] m_checkToolFinish;
     public Transform m_finishBottle;
 
-    private float m_m_sideBar2ndContentInitWidth = 0f;
+    private float m_sideBar2ndContentInitWidth = 0f;
 
     public Image m_bg;
     public SpriteRenderer m_milk1;
@@ -47,7 +47,7 @@ public class Lv7PopupGameController : BasePopupGame
         m_lv7PopupBottleToolsIcons.gameObject.SetActive(false);
         m_lv7PopupNaixiTopIcons.gameObject.SetActive(false);
         m_lv7PopupXiguangIcons.gameObject.SetActive(false);
-        m_m_sideBar2ndContentInitWidth = m_sideBar2ndContent.sizeDelta.x;
+        m_sideBar2ndContentInitWidth = m_sideBar2ndContent.sizeDelta.x;
 
         m_bg.sprite = loadedSprite["Lv7/popup/bg.png"] as Sprite;
         m_milk1.sprite = loadedSprite["Lv7/popup/milk/1.png"] as Sprite;
@@ -106,13 +106,13 @@ public class Lv7PopupGameController : BasePopupGame
 
     IEnumerator OnNaixiToolHoverAnim(CollisionTriggerTool tool)
     {
-        Transform brow_milk = m_bowlAnim.Find("Milk");
+        Transform bowlMilk = m_bowlAnim.Find("Milk");
         for (int i = 0; i < 4; i++)
         {
-            brow_milk.Find((i + 1).ToString()).gameObject.SetActive(false);
+            bowlMilk.Find((i + 1).ToString()).gameObject.SetActive(false);
         }
-        brow_milk.Find(tool.transform.name).gameObject.SetActive(true);
-        TransformKit.SpriteFadeIn(brow_milk.Find(tool.transform.name));
+        bowlMilk.Find(tool.transform.name).gameObject.SetActive(true);
+        TransformKit.SpriteFadeIn(bowlMilk.Find(tool.transform.name));
 
         yield return new WaitForSeconds(0.2f);
         
@@ -125,7 +125,7 @@ public class Lv7PopupGameController : BasePopupGame
         ParticleSystem particleSystem = particle.GetComponent<ParticleSystem>();
         particleSystem.Play();
         
-        TransformKit.SpriteFadeOut(brow_milk.Find(tool.transform.name), 2);
+        TransformKit.SpriteFadeOut(bowlMilk.Find(tool.transform.name), 2);
         m_milkContainer.Find(tool.transform.name).GetComponent<SpriteRenderer>().enabled = true;
         TransformKit.SpriteFadeIn(m_milkContainer.Find(tool.transform.name), 2);
         
@@ -247,7 +247,7 @@ public class Lv7PopupGameController : BasePopupGame
         m_sideBar2nd.gameObject.SetActive(true);
 
         ClearSideBar2ndContent();// 清理2nd上的物体
-        m_sideBar2ndContent.sizeDelta =  new Vector2(m_m_sideBar2ndContentInitWidth, m_sideBar2ndContent.sizeDelta.y);
+        m_sideBar2ndContent.sizeDelta =  new Vector2(m_sideBar2ndContentInitWidth, m_sideBar2ndContent.sizeDelta.y);
         bar.gameObject.SetActive(true);
         bar.SetParent(m_sideBar2ndContent);
         bar.localScale = Vector3.one;

@@ -129,7 +129,7 @@ public class Lv7ViewController : BaseDressupView
 
         SpriteRenderer frontRenderer = tf.Find("Front").GetComponent<SpriteRenderer>();
         SpriteRenderer backRenderer = tf.Find("Back").GetComponent<SpriteRenderer>();
-        Transform brow_milk = tf.Find("Milk");
+        Transform bottleMilk = tf.Find("Milk");
         SpriteRenderer topRenderer = tf.Find("Top").GetComponent<SpriteRenderer>();
         SpriteRenderer xiGuangRenderer = tf.Find("XiGuang").GetComponent<SpriteRenderer>();
 
@@ -148,9 +148,9 @@ public class Lv7ViewController : BaseDressupView
         topRenderer.gameObject.layer = 9;
         xiGuangRenderer.gameObject.layer = 9;
 
-        for (int i = 0; i < brow_milk.childCount; i++)
+        for (int i = 0; i < bottleMilk.childCount; i++)
         {
-            SpriteRenderer renderer = brow_milk.GetChild(i).GetComponent<SpriteRenderer>();
+            SpriteRenderer renderer = bottleMilk.GetChild(i).GetComponent<SpriteRenderer>();
             renderer.sortingLayerName = "Default";
             renderer.sortingOrder = 41;
             renderer.gameObject.layer = 9;
