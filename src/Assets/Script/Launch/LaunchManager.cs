@@ -34,7 +34,7 @@ public class LaunchManager : MonoBehaviour {
 		yield return new WaitForSeconds (0.12f);
 
 		ModuleManager.Instance.EnterModule (GameConfig.GASceneName (GameConfig.SceneName.Launch), false);
-		AudioListener.volume = PlayerPrefs.GetInt ("audio", (1));
+		AudioListener.volume = PlayerPrefs.GetInt ("audio", 1);
 		AudioManager.Instance.bgMusicVolume = bgVolume;
 		var loading = Loading.Create ("Home", 0);
 		loading.isLaunchLoading = true;

@@ -126,7 +126,7 @@ public class BaseNailView :BaseSalonView
         if (null != tool.currentTip)
         {
             Transform arrow = tool.currentTip;
-            if (!!arrow)
+            if (arrow)
             {
                 arrow.GetComponent<ArrowController>().finish = true;
             }
@@ -351,7 +351,7 @@ public class BaseNailView :BaseSalonView
         if (null != tool.currentTip)
         {
             Transform arrow = tool.currentTip;
-            if (!!arrow)
+            if (arrow)
             {
                 arrow.GetComponent<ArrowController>().finish = true;
             }

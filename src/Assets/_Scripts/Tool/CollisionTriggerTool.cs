@@ -114,7 +114,7 @@ public class CollisionTriggerTool : BaseTool {
 
     protected override void OnDragToolBegin(UGUIDrag drag, PointerEventData eventData) {
         base.OnDragToolBegin(drag, eventData);
-        if(colliders!=null && colliders.Length > 0 && colliders != null) {
+        if(colliders!=null && colliders.Length > 0) {
             foreach (Collider2D col in colliders) {
                 if (col)
                     col.enabled = true;
@@ -128,7 +128,7 @@ public class CollisionTriggerTool : BaseTool {
 
     protected override void OnDragToolEnd(UGUIDrag drag, PointerEventData eventData) {
         base.OnDragToolEnd(drag, eventData);
-        if (colliders != null && colliders.Length > 0 && colliders != null) {
+        if (colliders != null && colliders.Length > 0) {
             foreach (Collider2D col in colliders) {
                 if (col)
                     col.enabled = false;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class SpriteFoamCleanTool : MonoBehaviour
 {
-    // Fields
     public Sprite used;
     public float triggerRadius = 0.5f;
     public ParticleSystem dragParticle;
@@ -22,7 +21,6 @@ public class SpriteFoamCleanTool : MonoBehaviour
     private Sprite m_default;
     private SpriteRenderer m_render;
 
-    // Methods
     protected virtual void OnBeginDragAction(SpriteDrag drag)
     {
         if (this.used != null)
@@ -133,7 +131,7 @@ public class SpriteFoamCleanTool : MonoBehaviour
         }
         else
         {
-            this.m_render = ((Transform)base.transform).GetComponent<SpriteRenderer>();
+            this.m_render = base.transform.GetComponent<SpriteRenderer>();
         }
         this.m_default = this.m_render.sprite;
     }

@@ -190,7 +190,7 @@ public class SpriteFoamTool : MonoBehaviour
         }
         else
         {
-            this.m_render = ((Transform)base.transform).GetComponent<SpriteRenderer>();
+            this.m_render = base.transform.GetComponent<SpriteRenderer>();
         }
         this.m_default = this.m_render.sprite;
         if (this.checkData)

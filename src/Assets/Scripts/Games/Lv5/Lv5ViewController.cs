@@ -215,7 +215,6 @@ public class Lv5ViewController : BaseNailView
 		tool.GetComponent<UGUIDrag>().dragTarget.gameObject.SetActive(true);
 
 		Transform design = zhijia.Find("design").Find("mask");
-		Transform dirty = ctrl.m_model;
 		Texture2D tex = ctrl.m_paintFinalTex;
 
 		SpriteRenderer sp = design.Find("PaintFinal").GetComponent<SpriteRenderer>();

@@ -47,10 +47,10 @@ public class AncePopupController : BasePopUp {
 
         ance.GetComponent<Image>().sprite = loadedSprite["MC/ance/ance1.png"];
 
-        m_anceAnims[0].sprite = loadedSprite["MC/ance/splash4.png"] as Sprite;
-        m_anceAnims[1].sprite = loadedSprite["MC/ance/splash3.png"] as Sprite;
-        m_anceAnims[2].sprite = loadedSprite["MC/ance/splash2.png"] as Sprite;
-        m_anceAnims[3].sprite = loadedSprite["MC/ance/splash1.png"] as Sprite;
+        m_anceAnims[0].sprite = loadedSprite["MC/ance/splash4.png"];
+        m_anceAnims[1].sprite = loadedSprite["MC/ance/splash3.png"];
+        m_anceAnims[2].sprite = loadedSprite["MC/ance/splash2.png"];
+        m_anceAnims[3].sprite = loadedSprite["MC/ance/splash1.png"];
     }
 
     protected override void OnShow()

@@ -14,7 +14,7 @@ public class BaseSpaUI : BaseSalonUI
 
 	public void ShowPlate()
 	{
-		if (!(null == m_plate))
+		if (null != m_plate)
 		{
 			m_plate.DOKill();
 			GameAudio.Instance.PlaySlideIn(0.3f);
@@ -24,7 +24,7 @@ public class BaseSpaUI : BaseSalonUI
 
 	public void HidePlate()
 	{
-		if (!(null == m_plate))
+		if (null != m_plate)
 		{
 			m_plate.DOKill();
 			GameAudio.Instance.PlaySlideIn(0.3f);

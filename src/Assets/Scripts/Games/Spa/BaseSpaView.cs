@@ -233,9 +233,7 @@ public class BaseSpaView : BaseSalonView
     private float OnMessyBrowDropToolCalculateProgress(CollisionTriggerTool tool)
     {
         OnMessyBrowDropToolInit(tool);
-        float progress = 0f;
-        progress = m_messyBrowDropToolHoverCount / (float)m_messyBrowDropToolHoverAmout;
-        return progress;
+        return m_messyBrowDropToolHoverCount / (float)m_messyBrowDropToolHoverAmout;
     }
     public void OnMessyBrowDropToolStart(CollisionTriggerTool tool)
     {
@@ -287,7 +285,7 @@ public class BaseSpaView : BaseSalonView
         {
             long ticks = System.DateTime.Now.Ticks - m_messyBrowDropToolIntervalTime;
             float realseconds = ticks * 0.0000001f;
-            if (realseconds / 1 > m_messyBrowDropToolInterval)
+            if (realseconds > m_messyBrowDropToolInterval)
             {
                 OnMessyBrowDropToolFinishOneRandomCall(tool);
                 m_messyBrowDropToolIntervalTime = System.DateTime.Now.Ticks;
@@ -363,9 +361,7 @@ public class BaseSpaView : BaseSalonView
     private float OnAnceToolCalculateProgress(CollisionTriggerTool tool)
     {
         OnAnceToolInit(tool);
-        float progress = 0f;
-        progress = m_anceToolHoverCount / (float)m_anceToolHoverAmout;
-        return progress;
+        return m_anceToolHoverCount / (float)m_anceToolHoverAmout;
     }
 
     public void OnAnceToolHover(CollisionTriggerTool tool)
@@ -445,9 +441,7 @@ public class BaseSpaView : BaseSalonView
     private float OnAnceCreamToolCalculateProgress(CollisionTriggerTool tool)
     {
         OnAnceCreamToolInit(tool);
-        float progress = 0f;
-        progress = m_anceCreamToolHoverCount / (float)m_anceCreamToolHoverAmout;
-        return progress;
+        return m_anceCreamToolHoverCount / (float)m_anceCreamToolHoverAmout;
     }
 
     public void OnAnceCreamToolHover(CollisionTriggerTool tool)

@@ -206,11 +206,7 @@ public class Lv4ViewController : BaseSpaView
     {
         OnYaogaoToolInit(tool);
 
-        float ret = 0.0f;
-
-        ret = (float)m_YaogaoToolHoverCount / (float)(m_YaogaoToolHoverAmout );
-
-        return ret;
+        return (float)m_YaogaoToolHoverCount / m_YaogaoToolHoverAmout;
     }
 
     public void OnYaogaoToolHover(CollisionTriggerTool tool)

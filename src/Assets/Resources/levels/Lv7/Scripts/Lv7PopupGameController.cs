@@ -49,11 +49,11 @@ public class Lv7PopupGameController : BasePopupGame
         m_lv7PopupXiguangIcons.gameObject.SetActive(false);
         m_sideBar2ndContentInitWidth = m_sideBar2ndContent.sizeDelta.x;
 
-        m_bg.sprite = loadedSprite["Lv7/popup/bg.png"] as Sprite;
-        m_milk1.sprite = loadedSprite["Lv7/popup/milk/1.png"] as Sprite;
-        m_milk2.sprite = loadedSprite["Lv7/popup/milk/2.png"] as Sprite;
-        m_milk3.sprite = loadedSprite["Lv7/popup/milk/3.png"] as Sprite;
-        m_milk4.sprite = loadedSprite["Lv7/popup/milk/4.png"] as Sprite;
+        m_bg.sprite = loadedSprite["Lv7/popup/bg.png"];
+        m_milk1.sprite = loadedSprite["Lv7/popup/milk/1.png"];
+        m_milk2.sprite = loadedSprite["Lv7/popup/milk/2.png"];
+        m_milk3.sprite = loadedSprite["Lv7/popup/milk/3.png"];
+        m_milk4.sprite = loadedSprite["Lv7/popup/milk/4.png"];
 
         ActiveTools(false);
     }

@@ -50,8 +50,7 @@ public class Lv7ViewController : BaseDressupView
             m_headwear.enabled = true;
         }));
 
-        string strD;
-        strD =  "Lv2/braid_popup/slide/" + braid_index + "/state3_" + braid_index + ".png";
+        string strD = "Lv2/braid_popup/slide/" + braid_index + "/state3_" + braid_index + ".png";
         StartCoroutine(LoadSpriteAndReplace(strD, m_brand, delegate(Texture2D obj)
         {
             m_brand.enabled = true;
