@@ -58,7 +58,7 @@ namespace Tests
 		}
 
 		// a level picked as the test entry picks it
-		static void Level(int level, GameState.Subject subject, GameState.Charater charater)
+		static void Level(GameState.Level level, GameState.Subject subject, GameState.Charater charater)
 		{
 			GameState g = GameState.Instance;
 			g.SetMode(GameState.Mode.Level);
@@ -66,7 +66,7 @@ namespace Tests
 			g.SetCharater(charater);
 			g.SetMatchInitIndexs(charater);
 			g.SetMatchCustomIndexsSameToInitIndexs();
-			g.SetLevel((GameState.Level)level);
+			g.SetLevel(level);
 			g.SetTargetIndexs(g.GetLevel());
 		}
 
@@ -205,7 +205,7 @@ namespace Tests
 		public void ReferenceBarShowsTheLevelPictureHidesAndZooms()
 		{
 			Start();
-			Level(8, GameState.Subject.Soft, GameState.Charater.Charater3);
+			Level(GameState.Level.Level8, GameState.Subject.Soft, GameState.Charater.Charater3);
 			RefBarController bar = Place(() =>
 			{
 				Canvas own = B.Canvas("RefCanvas", 8, canvas);
@@ -249,7 +249,7 @@ namespace Tests
 		public void GradeGivesStarsSavesTheScoreAndAsksForARatingBeforeTheMap()
 		{
 			Start();
-			Level(1, GameState.Subject.Hard, GameState.Charater.Charater1);
+			Level(GameState.Level.Level1, GameState.Subject.Hard, GameState.Charater.Charater1);
 			GradePopupController grade = Popup<GradePopupController>(p =>
 			{
 				p.m_bg = P.Image(p, "bg");

@@ -47,7 +47,7 @@ public class GameState
         Necklace
     }
 
-    private const int NotJudged = -2;
+    public const int NotJudged = -2;
 
     private static GameState uniqueInstance;
 

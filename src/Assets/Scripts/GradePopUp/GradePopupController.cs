@@ -63,7 +63,7 @@ public class GradePopupController : BasePopUp
         int total = 0;
         foreach (GameState.MatchType mt in System.Enum.GetValues(typeof(GameState.MatchType)))
         {
-            if(GameState.Instance.GetMatchTargetIndex(mt) == -2)
+            if(GameState.Instance.GetMatchTargetIndex(mt) == GameState.NotJudged)
             {
                 Debug.Log("####  mt  ####" + mt);
                 continue;
