@@ -14,7 +14,7 @@ namespace Player
 			Host.RegisterScene("Map", Scenes.Map.Build);
 
 			Host.RegisterPrefab("Loading", Prefabs.LoadingPrefab.Build);
-			Host.RegisterPrefab("BlockLayer2", Prefabs.BlockLayer2.Build);
+			Host.RegisterPrefab("BlockLayer2", Prefabs.BlockLayer2Prefab.Build);
 			Host.RegisterPrefab("RateUsPopUp", Prefabs.RateUsPopUpPrefab.Build);
 			Host.RegisterPrefab("ConfirmPopUp", Prefabs.ConfirmPopUpPrefab.Build);
 			Host.RegisterPrefab("IapPopup", Prefabs.IapPopupPrefab.Build);

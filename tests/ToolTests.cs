@@ -343,7 +343,7 @@ namespace Tests
 			Assert.Empty(Host.Errors);
 		}
 
-		// job 7: the tools no level places, each placed as a prefab would hold it
+		// the tools no level places, each placed as a prefab would hold it
 		[Fact]
 		public void UnplacedEraserAndMakeupPaint()
 		{
@@ -432,7 +432,7 @@ namespace Tests
 		public void UnplacedHoverCountdownAnimHelperAndSpineFade()
 		{
 			R.Start();
-			Host.RegisterPrefab("BlockLayer2", Player.Prefabs.BlockLayer2.Build);
+			Host.RegisterPrefab("BlockLayer2", Player.Prefabs.BlockLayer2Prefab.Build);
 			CollisionTriggerTool tool = null;
 			SpineFade fade = null;
 			R.Build(() =>

@@ -28,9 +28,9 @@ namespace Player.Scenes
 			B.Camera();
 			Lv5Manager manager = B.Go("Lv5Manager").AddComponent<Lv5Manager>();
 			System.Collections.Generic.List<string> sprites = new System.Collections.Generic.List<string> { "Lv5/bg_hand.png", "Lv5/bg_foot.png" };
-			foreach (string x in new[] { "hand", "foot" })
+			foreach (string limb in new[] { "hand", "foot" })
 			{
-				foreach (string name in new[] { x + ".png", x + "white.png", "cover/1.png", "zhouwen.png", "quzhoushui.png" }) sprites.Add("Lv5/" + x + "/" + name);
+				foreach (string name in new[] { limb + ".png", limb + "white.png", "cover/1.png", "zhouwen.png", "quzhoushui.png" }) sprites.Add("Lv5/" + limb + "/" + name);
 			}
 			manager.preLoadTextures = B.Preload(sprites.ToArray());
 			manager.m_starBlinkSmall = B.Particle("starBlinkSmall", manager.transform);
@@ -74,15 +74,15 @@ namespace Player.Scenes
 		}
 
 		// the model's parts under the view, and the UI's tools wired to the view
-		static Part View(BaseNailView view, BaseNailUI ui, string x, Vector2[] at, UnityAction<Transform> tipTouch, UnityAction<Transform> tipIcon, UnityAction<CollisionTriggerTool> polish)
+		static Part View(BaseNailView view, BaseNailUI ui, string limb, Vector2[] at, UnityAction<Transform> tipTouch, UnityAction<Transform> tipIcon, UnityAction<CollisionTriggerTool> polish)
 		{
 			Part p = new Part();
 			view.m_nailUI = ui;
 			ui.m_nailView = view;
 			p.bg = B.Sprite("bg", view.transform);
 			p.model = B.Go("model", view.transform).transform;
-			p.body = B.Sprite(x, p.model);
-			p.white = B.Sprite(x + "white", p.model);
+			p.body = B.Sprite(limb, p.model);
+			p.white = B.Sprite(limb + "white", p.model);
 			p.cover = B.Sprite("cover", p.model);
 			p.tip = B.Sprite("zhijiajian", p.model);
 			p.tip.enabled = false;
@@ -91,9 +91,9 @@ namespace Player.Scenes
 			p.zhouwen = B.Sprite("Zhouwen", wrinkles.transform);
 			p.quzhoushui = B.Sprite("Quzhoushui", wrinkles.transform);
 			p.quzhoushui.color = new Color(1, 1, 1, 0);
-			Transform dirty = Nails("Lv5/" + x, "dirty", p.model, at);
-			Transform posun = Nails("Lv5/" + x, "posun", p.model, at);
-			Transform nails = Nails("Lv5/" + x, "nails", p.model, at);
+			Transform dirty = Nails("Lv5/" + limb, "dirty", p.model, at);
+			Transform posun = Nails("Lv5/" + limb, "posun", p.model, at);
+			Transform nails = Nails("Lv5/" + limb, "nails", p.model, at);
 			for (int i = 0; i < 5; i++)
 			{
 				p.nails[i] = nails.GetChild(i);
@@ -105,7 +105,7 @@ namespace Player.Scenes
 			for (int style = 0; style < 5; style++)
 			{
 				p.mats[style] = new Material[5];
-				for (int n = 0; n < 5; n++) p.mats[style][n] = new Material(Shader.Find("Sprites/Default")) { name = "Lv5/" + x + "/style" + (style + 1) + "_" + (n + 1) };
+				for (int n = 0; n < 5; n++) p.mats[style][n] = new Material(Shader.Find("Sprites/Default")) { name = "Lv5/" + limb + "/style" + (style + 1) + "_" + (n + 1) };
 			}
 
 			CollisionTriggerTool dirt = Salon.Tool<CollisionTriggerTool>(ui, "Tool_dirtyZhijia", 250);
@@ -128,7 +128,7 @@ namespace Player.Scenes
 
 			UITouchScale tips = Salon.TapTool(ui, "Tool_zhijiajian", -110, null);
 			tips.onTouchClick.AddListener(() => tipTouch(tips.transform));
-			p.icons = Salon.Icons(ui, x == "hand" ? "Lv5NailIcons" : "Lv5NailIcons2", 6, tipIcon);
+			p.icons = Salon.Icons(ui, limb == "hand" ? "Lv5NailIcons" : "Lv5NailIcons2", 6, tipIcon);
 
 			CollisionTriggerTool polishTool = Salon.Tool<CollisionTriggerTool>(ui, "Tool_zhijiayou", -230);
 			polishTool.collidersContainer = nails;

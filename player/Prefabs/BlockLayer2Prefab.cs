@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Player.Prefabs
 {
 	// Resources "BlockLayer2": a top overlay that takes every touch while it is up.
-	public static class BlockLayer2
+	public static class BlockLayer2Prefab
 	{
 		public static GameObject Build()
 		{
